@@ -11,7 +11,8 @@ namespace SQLTree.Main
 	{
 		Error,
 		Warning,
-		Info
+		Info,
+		Progress
 	}
 
 	/// <summary>

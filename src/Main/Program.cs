@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using SQLTree.Main.Actions;
-using SQLTree.Main.Exceptions;
 using SQLTree.Utilities;
 using SQLTree.Data;
 

@@ -1,7 +1,6 @@
 using System;
 namespace SQLTree.Main.Actions {
     using System.Collections.Generic;
-    using SQLTree.VB;
     using System.ComponentModel;
     using SQLTree;
 
