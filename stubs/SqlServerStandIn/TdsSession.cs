@@ -249,6 +249,13 @@ namespace SqlServerStandIn
 				return;
 			}
 
+			// With FMTONLY ON, as in SQL Server, only the shape of a query is returned and nothing
+			// else is run.
+			if (mbFormatOnly && !Regex.IsMatch(statement, @"^\(*\s*(SELECT|WITH|VALUES)\b", RegexOptions.IgnoreCase))
+			{
+				tokens.Done(done, 0x01, 0, -1);
+				return;
+			}
 			using (SqliteCommand command = mConnection.CreateCommand())
 			{
 				command.CommandText = statement;
