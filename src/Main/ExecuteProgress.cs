@@ -118,6 +118,10 @@ namespace SQLTree.Main
             mbRunning = false;
             mbSucceeded = succeeded;
             Text = succeeded ? "Execution finished" : "Execution aborted";
+            if (succeeded)
+            {
+                pbProgress.Value = pbProgress.Maximum;
+            }
             btnClose.Enabled = true;
             if (mbAutoClose)
             {
@@ -187,10 +191,10 @@ namespace SQLTree.Main
             {
                 ListViewItem existing = mMessageItems[key];
                 existing.SubItems[1].Text = args.Type.ToString();
-                existing.SubItems[2].Text = args.Message;
+                existing.SubItems[2].Text = OneLine(args.Message);
                 return;
             }
-            ListViewItem item = new ListViewItem(new string[] { actionName, args.Type.ToString(), args.Message });
+            ListViewItem item = new ListViewItem(new string[] { actionName, args.Type.ToString(), OneLine(args.Message) });
             if (args.Type == ActionMessageType.Error)
             {
                 item.ForeColor = Color.Red;
@@ -201,6 +205,11 @@ namespace SQLTree.Main
             {
                 mMessageItems.Add(key, item);
             }
+        }
+
+        private static string OneLine(string message)
+        {
+            return message == null ? "" : message.Replace("\r", "").Replace("\n\n", " - ").Replace("\n", " ");
         }
 
         private void btnClose_Click(object sender, EventArgs e)

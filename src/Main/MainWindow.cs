@@ -934,7 +934,7 @@ namespace SQLTree.Main {
             }
         }
         private void trvActions_MouseMove(object sender, MouseEventArgs e) {
-            if (mDragNode != null) {
+            if (mDragNode != null && e.Button == MouseButtons.Left) {
                 // DoDragDrop blocks until the drop finishes, so clearing the node afterwards
                 // disarms the drag for the next mouse move.
                 trvActions.DoDragDrop(mDragNode, DragDropEffects.Move | DragDropEffects.Link);
@@ -973,9 +973,11 @@ namespace SQLTree.Main {
                     currentNode.BackColor = Color.LightBlue;
                 }
             }
-            // Key state bit 4 is the control key; when it is held, the effect shown is Copy rather
-            // than Move.
-            e.Effect = (e.KeyState & 4) == 0 ? DragDropEffects.Move : DragDropEffects.Copy;
+            // Key state bit 8 is the control key; when it is held, the effect shown is Link rather
+            // than Move, one of the two effects that the drag allows. No target keeps None.
+            if (currentNode != null) {
+                e.Effect = (e.KeyState & 8) == 0 ? DragDropEffects.Move : DragDropEffects.Link;
+            }
         }
 
         private void trvActions_DragLeave(object sender, EventArgs e) {
@@ -998,9 +1000,9 @@ namespace SQLTree.Main {
                 TreeNode tnSource = (TreeNode)e.Data.GetData(typeof(TreeNode));
                 TreeNode tnDest = trvActions.GetNodeAt(trvActions.PointToClient(new Point(e.X, e.Y)));
                 // A plain move onto the current parent is refused because it would only detach the
-                // node and append it again at the end. With the control key held (key state bit 4)
+                // node and append it again at the end. With the control key held (key state bit 8)
                 // the same target is allowed, because that path inserts before the target instead.
-                if (CheckDragValid(tnDest, tnSource) == false || (tnSource.Parent == tnDest && (e.KeyState & 4) == 0)) {
+                if (CheckDragValid(tnDest, tnSource) == false || (tnSource.Parent == tnDest && (e.KeyState & 8) == 0)) {
                     return;
                 }
 
@@ -1008,7 +1010,7 @@ namespace SQLTree.Main {
                 action_DataChanged(tnSource.Tag, EventArgs.Empty);
 
                 // Different behaviour depending on CTRL key state
-                if ((e.KeyState & 4) != 0 && tnDest.Parent != null) {
+                if ((e.KeyState & 8) != 0 && tnDest.Parent != null) {
                     tnSource.Remove();
                     tnDest.Parent.Nodes.Insert(tnDest.Index, tnSource);
                     tnDest.Expand();

@@ -172,6 +172,31 @@ namespace SQLTree.Tests
 			}
 		}
 
+		[Fact]
+		public void DragMovesUnderTheTargetAndWithControlBeforeIt()
+		{
+			using (WindowDriver driver = new WindowDriver())
+			{
+				TreeNode root = driver.Tree.Nodes[0];
+				driver.Tree.SelectedNode = root;
+				TreeNode first = driver.New("SQL Script");
+				driver.Tree.SelectedNode = root;
+				TreeNode second = driver.New("Code - Plain");
+				driver.Tree.SelectedNode = root;
+				TreeNode third = driver.New("Present Results");
+
+				driver.Drop(third, first, 1);
+				Assert.Same(first, third.Parent);
+				driver.Drop(third, second, 1 | 8);
+				Assert.Same(root, third.Parent);
+				Assert.Equal(1, third.Index);
+				driver.Drop(second, third, 1);
+				driver.Drop(third, second, 1);
+				Assert.Same(third, second.Parent);
+				Assert.Same(root, third.Parent);
+			}
+		}
+
 		private static string[] Names(TreeNodeCollection nodes)
 		{
 			List<string> names = new List<string>();

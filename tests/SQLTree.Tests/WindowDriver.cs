@@ -16,6 +16,8 @@ namespace SQLTree.Tests
 		{
 			Window = new MainWindow();
 			Window.Show();
+			// A new project, whatever the last one that this user's settings load at start.
+			typeof(MainWindow).GetMethod("ResetProject", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Window, null);
 			Application.DoEvents();
 		}
 
@@ -51,6 +53,21 @@ namespace SQLTree.Tests
 				}
 			}
 			throw new ArgumentException(typeName);
+		}
+
+		/// <summary>
+		/// Drops the node onto the target as the tree's drag and drop handlers see it.
+		/// </summary>
+		public void Drop(TreeNode node, TreeNode target, int keyState)
+		{
+			System.Drawing.Point point = Tree.PointToScreen(new System.Drawing.Point(target.Bounds.X + 2, target.Bounds.Y + target.Bounds.Height / 2));
+			DragEventArgs args = new DragEventArgs(new DataObject(node), keyState, point.X, point.Y, DragDropEffects.Move | DragDropEffects.Link, DragDropEffects.None);
+			typeof(MainWindow).GetField("mDragNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Window, node);
+			foreach (string handler in new string[] { "trvActions_DragOver", "trvActions_DragDrop" })
+			{
+				typeof(MainWindow).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Window, new object[] { Tree, args });
+				if (args.Effect == DragDropEffects.None) return;
+			}
 		}
 
 		public void Dispose()
