@@ -38,7 +38,7 @@ namespace SQLTree.Main
         }
 
         private List<Setting> mSettings;
-        private List<Control> mEditors = new List<Control>();
+        private Dictionary<Setting, Control> mEditors = new Dictionary<Setting, Control>();
 
         private Panel pnlSettings;
         private Button btnOK;
@@ -71,6 +71,7 @@ namespace SQLTree.Main
                 }
                 AddLabel(setting.Name, Font, SystemColors.ControlText, 20, y + 3);
                 Control editor = MakeEditor(setting);
+                mEditors.Add(setting, editor);
                 editor.Location = new Point(180, y);
                 editor.Width = 220;
                 pnlSettings.Controls.Add(editor);
@@ -81,19 +82,6 @@ namespace SQLTree.Main
                     y += 22;
                 }
             }
-            foreach (Setting setting in settings)
-            {
-                mEditors.Add(FindEditor(setting));
-            }
-        }
-
-        private Control FindEditor(Setting setting)
-        {
-            foreach (Control control in pnlSettings.Controls)
-            {
-                if (control.Tag == setting) return control;
-            }
-            return null;
         }
 
         private void AddLabel(string text, Font font, Color color, int x, int y)
@@ -133,7 +121,6 @@ namespace SQLTree.Main
                 text.Text = Xml.ValueToString(setting.Value, XmlFormat.Normal);
                 editor = text;
             }
-            editor.Tag = setting;
             return editor;
         }
 
@@ -145,7 +132,7 @@ namespace SQLTree.Main
             object[] values = new object[mSettings.Count];
             for (int i = 0; i < values.Length; i++)
             {
-                Control editor = mEditors[i];
+                Control editor = mEditors[mSettings[i]];
                 if (editor is CheckBox)
                 {
                     values[i] = ((CheckBox)editor).Checked;

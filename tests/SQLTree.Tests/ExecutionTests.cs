@@ -148,13 +148,22 @@ namespace SQLTree.Tests
 		}
 
 		[Fact]
-		public void CompileErrorInUserCodeIsReported()
+		public void CompileErrorIsReportedAndDebugInfoKeepsTheSource()
 		{
 			Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
 			PlainCodeAction plain = ProjectBuilder.Create<PlainCodeAction>("Code - Plain", "Plain");
 			plain.Code = "public void Run()\n{\n\tundefinedCall();\n}";
 			Exception e = Assert.ThrowsAny<Exception>(() => plain.Compile(new ExecutionEngine()));
 			Assert.Contains("undefinedCall", e.Message);
+
+			// With the Debug Info option, the generated source stays in srctemp.
+			string folder = System.IO.Path.Combine(Environment.CurrentDirectory, "srctemp");
+			if (System.IO.Directory.Exists(folder)) System.IO.Directory.Delete(folder, true);
+			((PlainCodeActionType)plain.ActionType).DebugInfo.Value = true;
+			plain.Code = "public void Run()\n{\n}";
+			plain.Compile(new ExecutionEngine());
+			((PlainCodeActionType)plain.ActionType).DebugInfo.Value = false;
+			Assert.NotEmpty(System.IO.Directory.GetFiles(folder, "*.cs"));
 		}
 	}
 }

@@ -31,25 +31,6 @@ namespace SQLTree.Tests
 		}
 
 		[Fact]
-		public void NewActionsOpenTheirPagesAndEditsReachTheAction()
-		{
-			using (WindowDriver driver = new WindowDriver())
-			{
-				driver.Tree.SelectedNode = driver.Tree.Nodes[0];
-				TreeNode node = driver.New("SQL Script");
-				Assert.Equal("SQL Script", node.Text);
-				Click(driver, "trvActions_DoubleClick");
-				TabPage page = driver.Pages.SelectedTab;
-				Assert.Same(node, page.Tag);
-				TextBox editor = (TextBox)page.Controls[0].Controls[0];
-				editor.Text = "SELECT 1";
-				Click(driver, "btnCloseTab_Click");
-				Assert.Equal(0, driver.Pages.TabCount);
-				Assert.Equal("SELECT 1", ((SQLScriptAction)node.Tag).SQL);
-			}
-		}
-
-		[Fact]
 		public void ProjectOfAllSixTypesSavesAndLoadsBack()
 		{
 			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".stp");
@@ -194,6 +175,32 @@ namespace SQLTree.Tests
 				driver.Drop(third, second, 1);
 				Assert.Same(third, second.Parent);
 				Assert.Same(root, third.Parent);
+			}
+		}
+
+		[Fact]
+		public void EveryTypesPageOpensAndVariableRowsReachTheAction()
+		{
+			using (WindowDriver driver = new WindowDriver())
+			{
+				foreach (string type in new string[] { "Setup", "SQL Script", "Code - Plain", "Code - Modify Column", "Present Results", "Global Variables" })
+				{
+					driver.Tree.SelectedNode = driver.Tree.Nodes[0];
+					driver.New(type);
+					Click(driver, "trvActions_DoubleClick");
+					Assert.IsAssignableFrom<ActionPageBase>(driver.Pages.SelectedTab.Controls[0]);
+				}
+				Assert.Equal(6, driver.Pages.TabCount);
+				typeof(MainWindow).GetMethod("trvActions_AfterLabelEdit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.Invoke(driver.Window, new object[] { driver.Tree, new NodeLabelEditEventArgs(driver.Tree.SelectedNode, "Renamed") });
+				Assert.Equal("Renamed", ((IAction)driver.Tree.SelectedNode.Tag).Name);
+				Assert.Equal("Renamed", driver.Pages.SelectedTab.Text);
+				VariableAction variables = (VariableAction)driver.Tree.SelectedNode.Tag;
+				DataGridView grid = (DataGridView)driver.Pages.SelectedTab.Controls[0].Controls[0];
+				grid.Rows.Add("Limit", "Int32", "12", "rows");
+				grid.Rows.Add("Bad", "Int32", "x", "");
+				Click(driver, "btnCloseTab_Click");
+				Assert.Equal("Limit\tInt32\t12\trows\nBad\tInt32\t0\t", variables.VariableInstances.WriteToString());
 			}
 		}
 

@@ -40,7 +40,7 @@ namespace SQLTree.Tests
 			string folder = Path.Combine(Path.GetTempPath(), "SQLTree.Exe." + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Path.Combine(folder, "build"));
 			string exe = Path.Combine(folder, "Project.exe");
-			MainWindow.MakeExecutable(exe, trv, new ConfigSetting(new Config()), Path.Combine(folder, "build"));
+			MainWindow.MakeExecutable(exe, trv, new RegistrySetting(Microsoft.Win32.Registry.CurrentUser, @"Software\SQLTree"), Path.Combine(folder, "build"));
 
 			ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\"");
 			psi.UseShellExecute = false;
