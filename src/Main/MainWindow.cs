@@ -793,7 +793,7 @@ namespace SQLTree.Main {
             cutToolStripMenuItem.Enabled = !bReservedNode;
             copyToolStripMenuItem.Enabled = !bReservedNode;
             pasteToolStripMenuItem.Enabled = bClipboardDataFormat;
-            pasteBeforeToolStripMenuItem.Enabled = bClipboardDataFormat;
+            pasteBeforeToolStripMenuItem.Enabled = bClipboardDataFormat && !bReservedNode;
             if (act == null) {
                 isActiveToolStripMenuItem.Enabled = false;
                 // The root is shown as active because it has no action to switch off.

@@ -39,8 +39,13 @@ namespace SqlServerStandIn
 				mStream = mClient.GetStream();
 				byte type;
 				byte[] message;
-				while ((message = ReadMessage(out type)) != null)
+				bool reset;
+				while ((message = ReadMessage(out type, out reset)) != null)
 				{
+					if (reset)
+					{
+						ResetConnection();
+					}
 					switch (type)
 					{
 						case 0x12: Send(0x04, PreLoginResponse()); break;
@@ -62,20 +67,43 @@ namespace SqlServerStandIn
 			}
 		}
 
-		private byte[] ReadMessage(out byte type)
+		private byte[] ReadMessage(out byte type, out bool reset)
 		{
 			MemoryStream message = new MemoryStream();
 			type = 0;
+			reset = false;
 			while (true)
 			{
 				byte[] header = ReadExactly(8);
 				if (header == null) return null;
 				type = header[0];
+				reset |= (header[1] & 0x08) != 0;
 				int length = (header[2] << 8) | header[3];
 				byte[] body = ReadExactly(length - 8);
 				if (body == null) return null;
 				message.Write(body, 0, body.Length);
 				if ((header[1] & 0x01) != 0) return message.ToArray();
+			}
+		}
+
+		/// <summary>
+		/// A pooled connection that SqlClient hands out again: as in SQL Server, its options are
+		/// reset and an open transaction is rolled back.
+		/// </summary>
+		private void ResetConnection()
+		{
+			mbFormatOnly = false;
+			mbBrowseInfo = false;
+			try
+			{
+				using (SqliteCommand command = mConnection.CreateCommand())
+				{
+					command.CommandText = "ROLLBACK";
+					command.ExecuteNonQuery();
+				}
+			}
+			catch (SqliteException)
+			{
 			}
 		}
 

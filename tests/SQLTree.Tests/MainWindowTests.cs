@@ -136,6 +136,7 @@ namespace SQLTree.Tests
 				driver.Tree.SelectedNode = parent;
 				Click(driver, "copyToolStripMenuItem_Click");
 				driver.Tree.SelectedNode = driver.Tree.Nodes[0];
+				Assert.False(driver.Field<ToolStripMenuItem>("pasteBeforeToolStripMenuItem").Enabled);
 				Click(driver, "pasteToolStripMenuItem_Click");
 				Assert.Equal(2, driver.Tree.Nodes[0].Nodes.Count);
 				TreeNode copy = driver.Tree.Nodes[0].Nodes[1];
