@@ -22,34 +22,38 @@ namespace SQLTree.Tests
 			mServer = server;
 		}
 
-		[Fact]
-		public void OptionsStoredThroughTheManagerAreReadBackAtTheNextStart()
+		/// <summary>
+		/// The options that the main window merges at start: On Startup, then each code type's.
+		/// </summary>
+		private static GlobalOptionManager StartOptions(string key, out GlobalOption.Typed<StartupProjectSource> startup, out PlainCodeActionType plain, out ChangeValueCodeActionType modify)
 		{
-			string key = @"Software\SQLTree.Tests\" + Guid.NewGuid().ToString("N");
-			PlainCodeActionType plain = new PlainCodeActionType();
-			ChangeValueCodeActionType modify = new ChangeValueCodeActionType();
-			GlobalOption.Typed<StartupProjectSource> startup = new GlobalOption.Typed<StartupProjectSource>("General\\Main", "On Startup", StartupProjectSource.New);
+			plain = new PlainCodeActionType();
+			modify = new ChangeValueCodeActionType();
+			startup = new GlobalOption.Typed<StartupProjectSource>("General\\Main", "On Startup", StartupProjectSource.New);
 			List<GlobalOption> options = new List<GlobalOption>();
 			options.Add(startup);
 			options.AddRange(plain.GlobalOptions);
 			options.AddRange(modify.GlobalOptions);
-			GlobalOptionManager manager = new GlobalOptionManager(options, new RegistrySetting(Registry.CurrentUser, key)["GlobalOptions"]);
+			return new GlobalOptionManager(options, new RegistrySetting(Registry.CurrentUser, key)["GlobalOptions"]);
+		}
+
+		[Fact]
+		public void OptionsStoredThroughTheManagerAreReadBackAtTheNextStart()
+		{
+			string key = @"Software\SQLTree.Tests\" + Guid.NewGuid().ToString("N");
+			GlobalOption.Typed<StartupProjectSource> startup;
+			PlainCodeActionType plain;
+			ChangeValueCodeActionType modify;
+			GlobalOptionManager manager = StartOptions(key, out startup, out plain, out modify);
 			manager.SetGlobalOptionValue("General\\Main", "On Startup", StartupProjectSource.LoadLast);
 			manager.SetGlobalOptionValue(@"Actions\Code", "Debug Info", true);
 			Assert.True(modify.DebugInfo.Value);
 
-			PlainCodeActionType nextPlain = new PlainCodeActionType();
-			ChangeValueCodeActionType nextModify = new ChangeValueCodeActionType();
-			GlobalOption.Typed<StartupProjectSource> nextStartup = new GlobalOption.Typed<StartupProjectSource>("General\\Main", "On Startup", StartupProjectSource.New);
-			List<GlobalOption> next = new List<GlobalOption>();
-			next.Add(nextStartup);
-			next.AddRange(nextPlain.GlobalOptions);
-			next.AddRange(nextModify.GlobalOptions);
-			GlobalOptionManager nextManager = new GlobalOptionManager(next, new RegistrySetting(Registry.CurrentUser, key)["GlobalOptions"]);
-			Assert.Equal(StartupProjectSource.LoadLast, nextStartup.Value);
-			Assert.True(nextPlain.DebugInfo.Value);
-			Assert.True(nextModify.DebugInfo.Value);
-			Assert.Equal(2, nextManager.GetMergedGlobalOptions().Count);
+			GlobalOptionManager next = StartOptions(key, out startup, out plain, out modify);
+			Assert.Equal(StartupProjectSource.LoadLast, startup.Value);
+			Assert.True(plain.DebugInfo.Value);
+			Assert.True(modify.DebugInfo.Value);
+			Assert.Equal(2, next.GetMergedGlobalOptions().Count);
 			Registry.CurrentUser.DeleteSubKeyTree(key);
 		}
 
