@@ -176,6 +176,8 @@ namespace SQLTree.Tests
 				driver.Drop(third, second, 1);
 				Assert.Same(third, second.Parent);
 				Assert.Same(root, third.Parent);
+				driver.Drop(first, null, 1);
+				Assert.Same(root, first.Parent);
 			}
 		}
 

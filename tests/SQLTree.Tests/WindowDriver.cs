@@ -56,11 +56,12 @@ namespace SQLTree.Tests
 		}
 
 		/// <summary>
-		/// Drops the node onto the target as the tree's drag and drop handlers see it.
+		/// Drops the node onto the target, or with none onto empty space below the nodes, as the
+		/// tree's drag and drop handlers see it.
 		/// </summary>
 		public void Drop(TreeNode node, TreeNode target, int keyState)
 		{
-			System.Drawing.Point point = Tree.PointToScreen(new System.Drawing.Point(target.Bounds.X + 2, target.Bounds.Y + target.Bounds.Height / 2));
+			System.Drawing.Point point = Tree.PointToScreen(target == null ? new System.Drawing.Point(100, Tree.Height - 5) : new System.Drawing.Point(target.Bounds.X + 2, target.Bounds.Y + target.Bounds.Height / 2));
 			DragEventArgs args = new DragEventArgs(new DataObject(node), keyState, point.X, point.Y, DragDropEffects.Move | DragDropEffects.Link, DragDropEffects.None);
 			typeof(MainWindow).GetField("mDragNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Window, node);
 			foreach (string handler in new string[] { "trvActions_DragOver", "trvActions_DragDrop" })
