@@ -81,7 +81,6 @@ namespace SQLTree.Main.Actions
 			{
 				engine.PostMessage(this, ActionMessageType.Info, FormatRow(row));
 			}
-			engine.PostMessage(this, ActionMessageType.Info, rows.Length + " rows");
 		}
 
 		private static string FormatRow(object[] row)
