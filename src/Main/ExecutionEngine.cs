@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using SQLTree.Data;
 using SQLTree.Main.Actions;
 using SQLTree.Utilities;
 
@@ -23,6 +24,26 @@ namespace SQLTree.Main
 		public Dictionary<string, object> Data
 		{
 			get { return mData; }
+		}
+
+		/// <summary>
+		/// The accessor that a setup action stored; throws when no setup action has run.
+		/// </summary>
+		public IDataAccessor GetDataAccessor()
+		{
+			if (!mData.ContainsKey("DataAccessor"))
+			{
+				throw new Exception("Data Source has not been set.\nPlease make sure you have added a setup action");
+			}
+			return (IDataAccessor)mData["DataAccessor"];
+		}
+
+		/// <summary>
+		/// The variables that the variable actions compiled, or null when there are none.
+		/// </summary>
+		public VariableInstanceCollection GetVariables()
+		{
+			return mData.ContainsKey("Variables") ? (VariableInstanceCollection)mData["Variables"] : null;
 		}
 
 		public void PostMessage(IAction action, ActionMessageType type, string message)

@@ -90,11 +90,7 @@ namespace SQLTree.Main.Actions
             /// </summary>
             private SQLTree.Data.IDataAccessor GetDataAccessor()
             {
-                if (!mEngine.Data.ContainsKey("DataAccessor"))
-                {
-                    throw new Exception("Data Source has not been set.\nPlease make sure you have added a setup action");
-                }
-                return (SQLTree.Data.IDataAccessor)mEngine.Data["DataAccessor"];
+                return mEngine.GetDataAccessor();
             }
         }
 
@@ -155,11 +151,7 @@ namespace SQLTree.Main.Actions
 
         public override void Compile(ExecutionEngine engine)
         {
-            VariableInstanceCollection vic = null;
-            if (engine.Data.ContainsKey("Variables"))
-            {
-                vic = (VariableInstanceCollection)engine.Data["Variables"];
-            }
+            VariableInstanceCollection vic = engine.GetVariables();
             // The assembly is reused until the code or the debug option changes. The variable
             // properties are fixed by the variables passed when it was compiled.
             if (mAssembly == null)
@@ -176,11 +168,7 @@ namespace SQLTree.Main.Actions
 
         public override void Execute(ExecutionEngine engine)
         {
-            VariableInstanceCollection vic = null;
-            if (engine.Data.ContainsKey("Variables"))
-            {
-                vic = (VariableInstanceCollection)engine.Data["Variables"];
-            }
+            VariableInstanceCollection vic = engine.GetVariables();
             // Requires Compile to have run first. Engine, action and variables are attached just
             // for the call to DoRun.
             mCompiledClass.Engine = engine;

@@ -54,16 +54,8 @@ namespace SQLTree.Main.Actions
 
 		public override void Execute(ExecutionEngine engine)
 		{
-			if (!engine.Data.ContainsKey("DataAccessor"))
-			{
-				throw new Exception("Data Source has not been set.\nPlease make sure you have added a setup action");
-			}
-			IDataAccessor da = (IDataAccessor)engine.Data["DataAccessor"];
-			VariableInstanceCollection vic = null;
-			if (engine.Data.ContainsKey("Variables"))
-			{
-				vic = (VariableInstanceCollection)engine.Data["Variables"];
-			}
+			IDataAccessor da = engine.GetDataAccessor();
+			VariableInstanceCollection vic = engine.GetVariables();
 			string sql = VariableAction.InjectVariableValues(vic, msQuery);
 
 			// GetDBOColumnInfos may rewrite the text it is given, so it gets a copy.
