@@ -19,7 +19,6 @@ namespace SQLTree.Main
         private IAction[] mActions;
         private bool mbAutoClose;
         private bool mbRunning;
-        private bool mbSucceeded;
         private Dictionary<IAction, ListViewItem> mActionItems = new Dictionary<IAction, ListViewItem>();
         private Dictionary<string, ListViewItem> mMessageItems = new Dictionary<string, ListViewItem>();
 
@@ -67,14 +66,6 @@ namespace SQLTree.Main
         }
 
         /// <summary>
-        /// Whether the last run went through every action.
-        /// </summary>
-        public bool Succeeded
-        {
-            get { return mbSucceeded; }
-        }
-
-        /// <summary>
         /// The messages as shown, each "action: message".
         /// </summary>
         internal List<string> MessageLines
@@ -116,7 +107,6 @@ namespace SQLTree.Main
         private void RunFinished(bool succeeded)
         {
             mbRunning = false;
-            mbSucceeded = succeeded;
             Text = succeeded ? "Execution finished" : "Execution aborted";
             if (succeeded)
             {

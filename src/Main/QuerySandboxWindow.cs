@@ -52,26 +52,27 @@ namespace SQLTree.Main
                 string schemaSql = sql;
                 DBOInfo.ColumnInfo[] columns = mDataAccessor.GetDBOColumnInfos(ref schemaSql);
                 DataTable table = new DataTable();
+                string status;
                 if (columns.Length == 0)
                 {
-                    int count = mDataAccessor.Execute(sql);
-                    dgvResults.DataSource = table;
-                    lblStatus.ForeColor = SystemColors.ControlText;
-                    lblStatus.Text = count + " rows affected";
-                    return;
+                    status = mDataAccessor.Execute(sql) + " rows affected";
                 }
-                foreach (DBOInfo.ColumnInfo column in columns)
+                else
                 {
-                    table.Columns.Add(column.Name, typeof(object));
-                }
-                object[][] rows = mDataAccessor.GetDataRaw(sql);
-                foreach (object[] row in rows)
-                {
-                    table.Rows.Add(row);
+                    foreach (DBOInfo.ColumnInfo column in columns)
+                    {
+                        table.Columns.Add(column.Name, typeof(object));
+                    }
+                    object[][] rows = mDataAccessor.GetDataRaw(sql);
+                    foreach (object[] row in rows)
+                    {
+                        table.Rows.Add(row);
+                    }
+                    status = rows.Length + " rows";
                 }
                 dgvResults.DataSource = table;
                 lblStatus.ForeColor = SystemColors.ControlText;
-                lblStatus.Text = rows.Length + " rows";
+                lblStatus.Text = status;
             }
             catch (Exception ex)
             {

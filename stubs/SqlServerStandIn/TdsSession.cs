@@ -229,7 +229,8 @@ namespace SqlServerStandIn
 				error.Done(DoneProcToken, 0x02, 0, -1);
 				return error.ToArray();
 			}
-			return Batch((string)parameters[0].Value, parameters.GetRange(Math.Min(2, parameters.Count), parameters.Count - Math.Min(2, parameters.Count)), true);
+			int values = Math.Min(2, parameters.Count);
+			return Batch((string)parameters[0].Value, parameters.GetRange(values, parameters.Count - values), true);
 		}
 
 		private byte[] Batch(string sql, List<KeyValuePair<string, object>> parameters, bool inProc)
@@ -247,7 +248,7 @@ namespace SqlServerStandIn
 				catch (Exception e)
 				{
 					tokens.Error(50000, e.Message.Replace("\r\n", " ").Trim());
-					tokens.Done(inProc ? done : DoneToken, 0x02, 0, -1);
+					tokens.Done(done, 0x02, 0, -1);
 					failed = true;
 					break;
 				}
@@ -370,7 +371,7 @@ namespace SqlServerStandIn
 				names.Writer.Write((byte)1);
 				names.UsVarChar(table);
 			}
-			tokens.Raw(0xA4, names);
+			tokens.WithLength(0xA4, names);
 
 			TokenWriter info = new TokenWriter();
 			for (int i = 0; i < columns.Length; i++)
@@ -383,7 +384,7 @@ namespace SqlServerStandIn
 				info.Writer.Write((byte)((table == 0 ? 0x04 : 0) | (column.IsKey ? 0x08 : 0) | (column.IsHidden ? 0x10 : 0) | (renamed ? 0x20 : 0)));
 				if (renamed) info.BVarChar(column.BaseColumn);
 			}
-			tokens.Raw(0xA5, info);
+			tokens.WithLength(0xA5, info);
 		}
 	}
 }

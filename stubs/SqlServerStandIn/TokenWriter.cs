@@ -20,8 +20,6 @@ namespace SqlServerStandIn
 
 		public BinaryWriter Writer { get { return mWriter; } }
 
-		public bool IsEmpty { get { return mStream.Length == 0; } }
-
 		public byte[] ToArray()
 		{
 			mWriter.Flush();
@@ -100,17 +98,15 @@ namespace SqlServerStandIn
 			mWriter.Write(value);
 		}
 
-		private void WithLength(byte token, TokenWriter body)
+		/// <summary>
+		/// A token whose body is preceded by its two-byte length.
+		/// </summary>
+		public void WithLength(byte token, TokenWriter body)
 		{
 			byte[] data = body.ToArray();
 			mWriter.Write(token);
 			mWriter.Write((ushort)data.Length);
 			mWriter.Write(data);
-		}
-
-		public void Raw(byte token, TokenWriter body)
-		{
-			WithLength(token, body);
 		}
 	}
 }
