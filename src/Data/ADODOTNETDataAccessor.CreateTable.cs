@@ -19,10 +19,6 @@ namespace SQLTree.Data
 			{
 				DBOInfo.ColumnInfo col = columns[i];
 				string type = MakeDBTypeString(col.Type);
-				if (type == null)
-				{
-					throw new DataAccessException("CreateTable: no database type for column " + col.Name + " of type " + col.Type);
-				}
 				if (i != 0) sb.Append(", ");
 				sb.Append("[" + col.Name + "] " + type);
 				if (col.IsPrimaryKey)

@@ -2,14 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using SQLTree.Utilities;
 
 namespace SQLTree.Main
 {
     /// <summary>
     /// Shows settings grouped by category, each with its description and an editor of its own
-    /// type: a check box for a bool, a choice for an enum, text for the rest. OK writes the
-    /// edited values back into the settings.
+    /// type: a check box for a bool, a choice for an enum. OK writes the edited values back into
+    /// the settings.
     /// </summary>
     public class SettingsForm : Form
     {
@@ -104,7 +103,7 @@ namespace SQLTree.Main
                 check.Checked = setting.Value is bool && (bool)setting.Value;
                 editor = check;
             }
-            else if (setting.Type.IsEnum)
+            else
             {
                 ComboBox combo = new ComboBox();
                 combo.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -115,48 +114,22 @@ namespace SQLTree.Main
                 combo.SelectedItem = setting.Value;
                 editor = combo;
             }
-            else
-            {
-                TextBox text = new TextBox();
-                text.Text = Xml.ValueToString(setting.Value, XmlFormat.Normal);
-                editor = text;
-            }
             return editor;
         }
 
-        /// <summary>
-        /// Text that does not parse as its setting's type keeps the dialog open.
-        /// </summary>
         private void btnOK_Click(object sender, EventArgs e)
         {
-            object[] values = new object[mSettings.Count];
-            for (int i = 0; i < values.Length; i++)
+            foreach (Setting setting in mSettings)
             {
-                Control editor = mEditors[mSettings[i]];
+                Control editor = mEditors[setting];
                 if (editor is CheckBox)
                 {
-                    values[i] = ((CheckBox)editor).Checked;
-                }
-                else if (editor is ComboBox)
-                {
-                    values[i] = ((ComboBox)editor).SelectedItem;
+                    setting.Value = ((CheckBox)editor).Checked;
                 }
                 else
                 {
-                    try
-                    {
-                        values[i] = Xml.StringToValue(editor.Text, mSettings[i].Type, XmlFormat.Normal);
-                    }
-                    catch (Exception ex)
-                    {
-                        MessageBox.Show(this, mSettings[i].Name + ": " + ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        return;
-                    }
+                    setting.Value = ((ComboBox)editor).SelectedItem;
                 }
-            }
-            for (int i = 0; i < values.Length; i++)
-            {
-                mSettings[i].Value = values[i];
             }
             DialogResult = DialogResult.OK;
         }

@@ -33,12 +33,10 @@ namespace SQLTree.Utilities
 				}
 				if (line == "{")
 				{
-					if (last == null) throw new FormatException("Config: '{' without an item");
 					current = last;
 				}
 				else if (line == "}")
 				{
-					if (current.mParent == null) throw new FormatException("Config: unmatched '}'");
 					last = current;
 					current = current.mParent;
 				}

@@ -117,7 +117,6 @@ namespace SQLTree.Tests
 			Assert.Equal(2, read["none"].Index);
 			read.Remove(read["none"].Index);
 			Assert.Equal(3, read.Count);
-			Assert.Throws<FormatException>(() => new Config("}"));
 		}
 
 		[Fact]

@@ -323,7 +323,11 @@ namespace SQLTree.Main.Actions
 
 		public override void Compile(ExecutionEngine engine)
 		{
-			VariableInstanceCollection vic = engine.GetVariables();
+			VariableInstanceCollection vic = null;
+			if (engine.Data.ContainsKey("Variables"))
+			{
+				vic = (VariableInstanceCollection)engine.Data["Variables"];
+			}
 
 			// The compiled assembly is cached and only rebuilt after Code, the SQL settings or the
 			// debug-info option change, each of which clears mAssembly.
@@ -342,8 +346,18 @@ namespace SQLTree.Main.Actions
 
 		public override void Execute(ExecutionEngine engine)
 		{
-			IDataAccessor da = engine.GetDataAccessor();
-			VariableInstanceCollection vic = engine.GetVariables();
+			if (!engine.Data.ContainsKey("DataAccessor"))
+			{
+				throw new Exception("Data Source has not been set.\nPlease make sure you have added a setup action");
+			}
+
+			VariableInstanceCollection vic = null;
+			if (engine.Data.ContainsKey("Variables"))
+			{
+				vic = (VariableInstanceCollection)engine.Data["Variables"];
+			}
+
+			IDataAccessor da = (IDataAccessor)engine.Data["DataAccessor"];
 
 			string primKey = VariableAction.InjectVariableValues(vic, mSQLSelectData.PrimaryKey);
 			string dataCol = VariableAction.InjectVariableValues(vic, mSQLSelectData.DataColumn);

@@ -90,7 +90,11 @@ namespace SQLTree.Main.Actions
             /// </summary>
             private SQLTree.Data.IDataAccessor GetDataAccessor()
             {
-                return mEngine.GetDataAccessor();
+                if (!mEngine.Data.ContainsKey("DataAccessor"))
+                {
+                    throw new Exception("Data Source has not been set.\nPlease make sure you have added a setup action");
+                }
+                return (SQLTree.Data.IDataAccessor)mEngine.Data["DataAccessor"];
             }
         }
 
@@ -151,7 +155,11 @@ namespace SQLTree.Main.Actions
 
         public override void Compile(ExecutionEngine engine)
         {
-            VariableInstanceCollection vic = engine.GetVariables();
+            VariableInstanceCollection vic = null;
+            if (engine.Data.ContainsKey("Variables"))
+            {
+                vic = (VariableInstanceCollection)engine.Data["Variables"];
+            }
             // The assembly is reused until the code or the debug option changes. The variable
             // properties are fixed by the variables passed when it was compiled.
             if (mAssembly == null)
@@ -168,7 +176,11 @@ namespace SQLTree.Main.Actions
 
         public override void Execute(ExecutionEngine engine)
         {
-            VariableInstanceCollection vic = engine.GetVariables();
+            VariableInstanceCollection vic = null;
+            if (engine.Data.ContainsKey("Variables"))
+            {
+                vic = (VariableInstanceCollection)engine.Data["Variables"];
+            }
             // Requires Compile to have run first. Engine, action and variables are attached just
             // for the call to DoRun.
             mCompiledClass.Engine = engine;

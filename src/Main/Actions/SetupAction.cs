@@ -37,31 +37,71 @@ namespace SQLTree.Main.Actions
 		public string Server
 		{
 			get { return msServer; }
-			set { if (msServer != value) { msServer = value; FireDataChanged(); } }
+			set
+			{
+				if (msServer == value)
+				{
+					return;
+				}
+				msServer = value;
+				FireDataChanged();
+			}
 		}
 
 		public string Database
 		{
 			get { return msDatabase; }
-			set { if (msDatabase != value) { msDatabase = value; FireDataChanged(); } }
+			set
+			{
+				if (msDatabase == value)
+				{
+					return;
+				}
+				msDatabase = value;
+				FireDataChanged();
+			}
 		}
 
 		public AuthenticationMode Mode
 		{
 			get { return mMode; }
-			set { if (mMode != value) { mMode = value; FireDataChanged(); } }
+			set
+			{
+				if (mMode == value)
+				{
+					return;
+				}
+				mMode = value;
+				FireDataChanged();
+			}
 		}
 
 		public string UserName
 		{
 			get { return msUserName; }
-			set { if (msUserName != value) { msUserName = value; FireDataChanged(); } }
+			set
+			{
+				if (msUserName == value)
+				{
+					return;
+				}
+				msUserName = value;
+				FireDataChanged();
+			}
 		}
 
 		public string Password
 		{
 			get { return msPassword; }
-			set { if (msPassword != value) { msPassword = value; FireDataChanged(); } }
+			set
+			{
+				if (msPassword == value)
+				{
+					return;
+				}
+				msPassword = value;
+				FireDataChanged();
+			}
 		}
 
 		/// <summary>
@@ -102,27 +142,54 @@ namespace SQLTree.Main.Actions
 		public override void SaveToXml(XmlWriter writer)
 		{
 			base.SaveToXml(writer);
-			writer.WriteElementString("Server", msServer);
-			writer.WriteElementString("Database", msDatabase);
-			writer.WriteElementString("Mode", mMode.ToString());
-			writer.WriteElementString("UserName", msUserName);
-			writer.WriteElementString("Password", Cryptography.Encrypt(msPassword, PasswordKey, PasswordIV));
+
+			writer.WriteStartElement("Server");
+			writer.WriteString(msServer);
+			writer.WriteEndElement();
+
+			writer.WriteStartElement("Database");
+			writer.WriteString(msDatabase);
+			writer.WriteEndElement();
+
+			writer.WriteStartElement("Mode");
+			writer.WriteString(mMode.ToString());
+			writer.WriteEndElement();
+
+			writer.WriteStartElement("UserName");
+			writer.WriteString(msUserName);
+			writer.WriteEndElement();
+
+			writer.WriteStartElement("Password");
+			writer.WriteString(Cryptography.Encrypt(msPassword, PasswordKey, PasswordIV));
+			writer.WriteEndElement();
 		}
 
 		public override void ReadValueFromXml(XmlReader reader, bool keepIDs)
 		{
 			if (reader.Name == "Server")
+			{
 				msServer = (string)Xml.ReadValue(reader, typeof(string), XmlFormat.Normal);
+			}
 			else if (reader.Name == "Database")
+			{
 				msDatabase = (string)Xml.ReadValue(reader, typeof(string), XmlFormat.Normal);
+			}
 			else if (reader.Name == "Mode")
+			{
 				mMode = (AuthenticationMode)Xml.ReadValue(reader, typeof(AuthenticationMode), XmlFormat.Normal);
+			}
 			else if (reader.Name == "UserName")
+			{
 				msUserName = (string)Xml.ReadValue(reader, typeof(string), XmlFormat.Normal);
+			}
 			else if (reader.Name == "Password")
+			{
 				msPassword = Cryptography.Decrypt((string)Xml.ReadValue(reader, typeof(string), XmlFormat.Normal), PasswordKey, PasswordIV);
+			}
 			else
+			{
 				base.ReadValueFromXml(reader, keepIDs);
+			}
 		}
 	}
 }

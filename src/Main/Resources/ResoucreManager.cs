@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -18,17 +17,14 @@ namespace SQLTree.Main.Resources
 
 		public static Icon GetIcon(string name)
 		{
-			lock (mIcons)
+			if (!mIcons.ContainsKey(name))
 			{
-				if (!mIcons.ContainsKey(name))
+				using (Stream stream = OpenResource("Icons." + name + ".ico"))
 				{
-					using (Stream stream = OpenResource("Icons." + name + ".ico"))
-					{
-						mIcons.Add(name, new Icon(stream));
-					}
+					mIcons.Add(name, new Icon(stream));
 				}
-				return mIcons[name];
 			}
+			return mIcons[name];
 		}
 
 		public static string GetTemplate(string fileName)
@@ -46,12 +42,7 @@ namespace SQLTree.Main.Resources
 
 		private static Stream OpenResource(string name)
 		{
-			Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(ResourcePrefix + name);
-			if (stream == null)
-			{
-				throw new Exception("Resource not found: " + name);
-			}
-			return stream;
+			return Assembly.GetExecutingAssembly().GetManifestResourceStream(ResourcePrefix + name);
 		}
 	}
 }
