@@ -9,12 +9,14 @@ namespace SQLTree.Main
 	/// <summary>
 	/// Runs compiled actions in order. Data is shared by the actions of one run: "DataAccessor"
 	/// holds the IDataAccessor that a setup action made, "Variables" the variables. A failing
-	/// action asks Abort/Retry/Ignore through the ActionError event; with no handler it aborts.
+	/// action asks Abort/Retry/Ignore through the ActionError event, unless the action already
+	/// asked about that error and was answered Abort; with no handler it aborts.
 	/// </summary>
 	public class ExecutionEngine
 	{
 		private Dictionary<string, object> mData = new Dictionary<string, object>();
 		private bool mbStopOnNextAction;
+		private Exception mAbortedError;
 
 		public event ExecuteActionDelegate ActionStarted;
 		public event ExecuteActionDelegate ActionFinished;
@@ -76,6 +78,10 @@ namespace SQLTree.Main
 			}
 			retry = args.Retry;
 			ignore = args.Ignore;
+			if (!retry && !ignore)
+			{
+				mAbortedError = exception;
+			}
 		}
 
 		/// <summary>
@@ -130,6 +136,11 @@ namespace SQLTree.Main
 				catch (Exception e)
 				{
 					PostMessage(action, ActionMessageType.Error, TidBits.GetFullErrorString(e).TrimEnd());
+					// An error that the action already put to the user and was aborted is not asked again.
+					if (e == mAbortedError)
+					{
+						return false;
+					}
 					bool retry = false;
 					bool ignore = false;
 					QueryError(action, e, ref retry, ref ignore);

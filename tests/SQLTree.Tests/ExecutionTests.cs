@@ -14,6 +14,7 @@ namespace SQLTree.Tests
 	public class ExecutionTests
 	{
 		private StandInServer mServer;
+		private int miQuestions;
 
 		public ExecutionTests(StandInServer server)
 		{
@@ -58,9 +59,9 @@ namespace SQLTree.Tests
 	
 		/// <summary>
 		/// Runs through the engine alone; each failure gets the next answer ("abort", "retry",
-		/// "ignore"), and onError may mend the cause first.
+		/// "ignore"), and onError may mend the cause first. miQuestions counts the questions.
 		/// </summary>
-		private static bool RunWithAnswers(IAction[] actions, Queue<string> answers, Action onError)
+		private bool RunWithAnswers(IAction[] actions, Queue<string> answers, Action onError)
 		{
 			Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
 			ExecutionEngine engine = new ExecutionEngine();
@@ -70,6 +71,7 @@ namespace SQLTree.Tests
 			}
 			engine.ActionError += delegate(object sender, ActionErrorEventArgs args)
 			{
+				miQuestions++;
 				if (onError != null) onError();
 				string answer = answers.Dequeue();
 				args.Retry = answer == "retry";
@@ -127,7 +129,9 @@ namespace SQLTree.Tests
 			Assert.True(RunWithAnswers(new IAction[] { setup, create, modify }, new Queue<string>(new string[] { "ignore" }), null));
 			Assert.Equal(new object[] { "a2", "b", "c1" }, Array.ConvertAll(Query(setup, "SELECT V FROM N ORDER BY ID"), r => r[0]));
 
+			miQuestions = 0;
 			Assert.False(RunWithAnswers(new IAction[] { setup, modify }, new Queue<string>(new string[] { "abort", "abort" }), null));
+			Assert.Equal(1, miQuestions);
 			Assert.Equal(new object[] { "a2", "b", "c1" }, Array.ConvertAll(Query(setup, "SELECT V FROM N ORDER BY ID"), r => r[0]));
 		}
 
