@@ -30,8 +30,8 @@ namespace ICSharpCode.TextEditor
 		public TextDocument Document { get { return mDocument; } }
 
 		/// <summary>
-		/// The text comes back with the line breaks it was given, so a page can compare it with
-		/// its action's text.
+		/// The box holds CRLF line breaks; the text comes back with LF line breaks, so a page can
+		/// compare it with its action's text.
 		/// </summary>
 		public override string Text
 		{

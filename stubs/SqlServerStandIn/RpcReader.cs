@@ -54,7 +54,6 @@ namespace SqlServerStandIn
 					byte floatLength = mReader.ReadByte();
 					value = floatLength == 0 ? null : floatLength == 4 ? (object)(double)mReader.ReadSingle() : mReader.ReadDouble();
 					break;
-				case 0x6A: // DECIMALN
 				case 0x6C: // NUMERICN
 					mReader.ReadByte();
 					mReader.ReadByte();
@@ -69,25 +68,13 @@ namespace SqlServerStandIn
 					mReader.ReadByte();
 					value = ReadDateTime(mReader.ReadByte());
 					break;
-				case 0x2A: // DATETIME2N
-					value = ReadDateTime2(mReader.ReadByte());
-					break;
 				case 0xE7: // NVARCHAR
-				case 0xEF: // NCHAR
 					ushort maxChars = mReader.ReadUInt16();
 					mReader.ReadBytes(5);
 					byte[] text = ReadVariable(maxChars);
 					value = text == null ? null : Encoding.Unicode.GetString(text);
 					break;
-				case 0xA7: // VARCHAR
-				case 0xAF: // CHAR
-					ushort maxBytes = mReader.ReadUInt16();
-					mReader.ReadBytes(5);
-					byte[] ansi = ReadVariable(maxBytes);
-					value = ansi == null ? null : Encoding.Default.GetString(ansi);
-					break;
 				case 0xA5: // VARBINARY
-				case 0xAD: // BINARY
 					value = ReadVariable(mReader.ReadUInt16());
 					break;
 				default:
@@ -129,18 +116,6 @@ namespace SqlServerStandIn
 			if (length == 4) return epoch.AddDays(mReader.ReadUInt16()).AddMinutes(mReader.ReadUInt16());
 			if (length == 8) return epoch.AddDays(mReader.ReadInt32()).AddMilliseconds(mReader.ReadUInt32() / 0.3);
 			return null;
-		}
-
-		private object ReadDateTime2(byte scale)
-		{
-			byte length = mReader.ReadByte();
-			if (length == 0) return null;
-			byte[] time = new byte[8];
-			Array.Copy(mReader.ReadBytes(length - 3), time, length - 3);
-			byte[] date = new byte[4];
-			Array.Copy(mReader.ReadBytes(3), date, 3);
-			long ticks = BitConverter.ToInt64(time, 0) * (long)Math.Pow(10, 7 - scale);
-			return new DateTime(1, 1, 1).AddDays(BitConverter.ToInt32(date, 0)).AddTicks(ticks);
 		}
 
 		/// <summary>

@@ -74,8 +74,7 @@ namespace SqlServerStandIn
 			Match update = Regex.Match(statement, @"^UPDATE\s+(\[[^\]]+\]|[\w.]+)\s+SET\s", Options);
 			if (update.Success)
 			{
-				string table = update.Groups[1].Value;
-				statement = statement.Substring(0, update.Length) + Regex.Replace(statement.Substring(update.Length), @"(?<![\w\]])" + Regex.Escape(table) + @"\.", "", Options);
+				statement = statement.Substring(0, update.Length) + StripSetQualifiers(statement.Substring(update.Length), update.Groups[1].Value);
 			}
 
 			if (Regex.IsMatch(statement, @"^(EXEC(UTE)?\s+)?sp_tables\b", Options))
@@ -84,6 +83,44 @@ namespace SqlServerStandIn
 					+ "FROM sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite_%' ORDER BY type, name";
 			}
 			return statement;
+		}
+
+		/// <summary>
+		/// Drops the table from each column that the SET list assigns in the form "[T].[col] =",
+		/// as SetData writes it: only at the start of an assignment, so quoted literals and
+		/// expressions stay as they are.
+		/// </summary>
+		private static string StripSetQualifiers(string setList, string table)
+		{
+			Regex qualified = new Regex(@"\G(\s*)" + Regex.Escape(table) + @"\.(?=(\[[^\]]+\]|\w+)\s*=)", Options);
+			StringBuilder result = new StringBuilder();
+			char close = '\0';
+			int depth = 0;
+			bool assignment = true;
+			int i = 0;
+			while (i < setList.Length)
+			{
+				Match column = assignment ? qualified.Match(setList, i) : Match.Empty;
+				assignment = false;
+				if (column.Success)
+				{
+					result.Append(column.Groups[1].Value);
+					i += column.Length;
+					continue;
+				}
+				char c = setList[i++];
+				result.Append(c);
+				if (close != '\0')
+				{
+					if (c == close) close = '\0';
+				}
+				else if (c == '\'' || c == '"') close = c;
+				else if (c == '[') close = ']';
+				else if (c == '(') depth++;
+				else if (c == ')') depth--;
+				else if (c == ',' && depth == 0) assignment = true;
+			}
+			return result.ToString();
 		}
 	}
 }

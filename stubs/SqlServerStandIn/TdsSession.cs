@@ -267,7 +267,8 @@ namespace SqlServerStandIn
 
 		private void Execute(string statement, List<KeyValuePair<string, object>> parameters, TokenWriter tokens, byte done)
 		{
-			Match set = Regex.Match(statement, @"^SET\s+(\w+)(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+			// The SET options that SqlClient sends are answered here; any other SET goes to SQLite.
+			Match set = Regex.Match(statement, @"^SET\s+(FMTONLY|NO_BROWSETABLE|TRANSACTION)\b(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 			if (set.Success)
 			{
 				bool on = Regex.IsMatch(set.Groups[2].Value, @"^\s*ON\s*$", RegexOptions.IgnoreCase);

@@ -1,15 +1,11 @@
-// Part of the ICSharpCode.TextEditor stand-in: names the folder that holds syntax mode files.
+// Part of the ICSharpCode.TextEditor stand-in: names the folder that holds syntax mode files;
+// the plain text box reads none of them.
 namespace ICSharpCode.TextEditor.Document
 {
 	public class FileSyntaxModeProvider
 	{
-		private string msDirectory;
-
 		public FileSyntaxModeProvider(string directory)
 		{
-			msDirectory = directory;
 		}
-
-		public string Directory { get { return msDirectory; } }
 	}
 }

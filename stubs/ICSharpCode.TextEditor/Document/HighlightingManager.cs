@@ -7,21 +7,19 @@ namespace ICSharpCode.TextEditor.Document
 	public class HighlightingManager
 	{
 		private static HighlightingManager mManager = new HighlightingManager();
-		private List<FileSyntaxModeProvider> mProviders = new List<FileSyntaxModeProvider>();
 		private Dictionary<string, HighlightingStrategy> mStrategies = new Dictionary<string, HighlightingStrategy>();
 
 		public static HighlightingManager Manager { get { return mManager; } }
 
 		public void AddSyntaxModeFileProvider(FileSyntaxModeProvider provider)
 		{
-			mProviders.Add(provider);
 		}
 
 		public HighlightingStrategy FindHighlighter(string name)
 		{
 			if (!mStrategies.ContainsKey(name))
 			{
-				mStrategies.Add(name, new HighlightingStrategy(name));
+				mStrategies.Add(name, new HighlightingStrategy());
 			}
 			return mStrategies[name];
 		}
