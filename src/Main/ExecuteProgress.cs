@@ -65,22 +65,6 @@ namespace SQLTree.Main
             mEngine.ActionError += new ExecuteActionErrorDelegate(engine_ActionError);
         }
 
-        /// <summary>
-        /// The messages as shown, each "action: message".
-        /// </summary>
-        internal List<string> MessageLines
-        {
-            get
-            {
-                List<string> lines = new List<string>();
-                foreach (ListViewItem item in lvMessages.Items)
-                {
-                    lines.Add(item.SubItems[0].Text + ": " + item.SubItems[2].Text);
-                }
-                return lines;
-            }
-        }
-
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);

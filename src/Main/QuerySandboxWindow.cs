@@ -28,23 +28,7 @@ namespace SQLTree.Main
             InitializeComponent();
         }
 
-        internal string Query
-        {
-            get { return tecQuery.Text; }
-            set { tecQuery.Text = value; }
-        }
-
-        internal DataTable Results
-        {
-            get { return (DataTable)dgvResults.DataSource; }
-        }
-
-        internal string Status
-        {
-            get { return lblStatus.Text; }
-        }
-
-        internal void RunQuery()
+        private void RunQuery()
         {
             string sql = tecQuery.Text;
             try
@@ -132,7 +116,7 @@ namespace SQLTree.Main
             this.btnRun.Location = new Point(617, 436);
             this.btnRun.Name = "btnRun";
             this.btnRun.Size = new Size(75, 23);
-            this.btnRun.Text = "Run (F5)";
+            this.btnRun.Text = "Run";
             this.btnRun.Click += new EventHandler(this.btnRun_Click);
             // 
             // lblStatus
@@ -149,10 +133,8 @@ namespace SQLTree.Main
             this.Controls.Add(this.splitContainer);
             this.Controls.Add(this.btnRun);
             this.Controls.Add(this.lblStatus);
-            this.KeyPreview = true;
             this.Name = "QuerySandboxWindow";
             this.Text = "Query Sandbox";
-            this.KeyDown += new KeyEventHandler(delegate(object sender, KeyEventArgs e) { if (e.KeyCode == Keys.F5) RunQuery(); });
             this.splitContainer.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.dgvResults)).EndInit();
             this.ResumeLayout(false);

@@ -176,8 +176,10 @@ namespace SQLTree.Tests
 				driver.Drop(third, second, 1);
 				Assert.Same(third, second.Parent);
 				Assert.Same(root, third.Parent);
+				string before = Shape(root);
+				Assert.Equal(DragDropEffects.None, driver.DragOver(first, null, 1));
 				driver.Drop(first, null, 1);
-				Assert.Same(root, first.Parent);
+				Assert.Equal(before, Shape(root));
 			}
 		}
 
@@ -205,6 +207,16 @@ namespace SQLTree.Tests
 				Click(driver, "btnCloseTab_Click");
 				Assert.Equal("Limit\tInt32\t12\trows\nBad\tInt32\t0\t", variables.VariableInstances.WriteToString());
 			}
+		}
+
+		/// <summary>
+		/// The branch's order and parents, as "name(children...)".
+		/// </summary>
+		private static string Shape(TreeNode node)
+		{
+			string shape = node.Text + "(";
+			foreach (TreeNode child in node.Nodes) shape += Shape(child);
+			return shape + ")";
 		}
 
 		private static string[] Names(TreeNodeCollection nodes)

@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using SQLTree.Main;
 using SQLTree.Main.Actions;
-using SQLTree.Utilities;
 using Xunit;
 
 namespace SQLTree.Tests
@@ -19,43 +18,65 @@ namespace SQLTree.Tests
 			mServer = server;
 		}
 
+		/// <summary>
+		/// Build > Make Executable on a window that holds the project, then the written .exe
+		/// started from another folder.
+		/// </summary>
 		[Fact]
 		public void WrittenExecutableRunsTheEmbeddedProjectFromAnyFolder()
 		{
-			SetupAction setup = mServer.MakeSetup();
-			PlainCodeAction plain = ProjectBuilder.Create<PlainCodeAction>("Code - Plain", "Plain");
-			plain.Code = "public void Run()\n{\n\tExecute(\"INSERT INTO Made VALUES (\" + Value + \")\");\n}";
-			SQLScriptAction inactive = ProjectBuilder.Script("INSERT INTO Made VALUES (99)");
-			inactive.Active = false;
-			TreeNode root = new TreeNode("Root");
-			foreach (IAction action in new IAction[] { setup, ProjectBuilder.Variables("Value", "Int32", "42"), ProjectBuilder.Script("CREATE TABLE Made (ID int)"), plain, inactive })
-			{
-				TreeNode node = new TreeNode(action.Name);
-				node.Tag = action;
-				root.Nodes.Add(node);
-			}
-			TreeView trv = new TreeView();
-			trv.Nodes.Add(root);
-
+			SetupAction reference = mServer.MakeSetup();
 			string folder = Path.Combine(Path.GetTempPath(), "SQLTree.Exe." + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(Path.Combine(folder, "build"));
 			string exe = Path.Combine(folder, "Project.exe");
-			MainWindow.MakeExecutable(exe, trv, new RegistrySetting(Microsoft.Win32.Registry.CurrentUser, @"Software\SQLTree"), Path.Combine(folder, "build"));
+			Directory.CreateDirectory(folder);
+			try
+			{
+				using (WindowDriver driver = new WindowDriver())
+				{
+					TreeNode root = driver.Tree.Nodes[0];
+					driver.Tree.SelectedNode = root;
+					SetupAction setup = (SetupAction)driver.New("Setup").Tag;
+					setup.Server = reference.Server;
+					setup.Database = reference.Database;
+					setup.Mode = reference.Mode;
+					setup.UserName = reference.UserName;
+					setup.Password = reference.Password;
+					driver.Tree.SelectedNode = root;
+					((VariableAction)driver.New("Global Variables").Tag).VariableInstances.Add(new VariableInstance("Value", "Int32", "42", ""));
+					driver.Tree.SelectedNode = root;
+					((SQLScriptAction)driver.New("SQL Script").Tag).SQL = "CREATE TABLE Made (ID int)";
+					driver.Tree.SelectedNode = root;
+					((PlainCodeAction)driver.New("Code - Plain").Tag).Code = "public void Run()\n{\n\tExecute(\"INSERT INTO Made VALUES (\" + Value + \")\");\n}";
+					driver.Tree.SelectedNode = root;
+					TreeNode inactive = driver.New("SQL Script");
+					((SQLScriptAction)inactive.Tag).SQL = "INSERT INTO Made VALUES (99)";
+					driver.Tree.SelectedNode = inactive;
+					driver.Click("isActiveToolStripMenuItem_Click", null);
+					driver.Window.MakeExecutable(exe);
+				}
 
-			ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\"");
-			psi.UseShellExecute = false;
-			psi.WorkingDirectory = Path.GetTempPath();
-			using (Process process = Process.Start(psi))
-			{
-				Assert.True(process.WaitForExit(120000));
+				ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\"");
+				psi.UseShellExecute = false;
+				psi.WorkingDirectory = Path.GetTempPath();
+				using (Process process = Process.Start(psi))
+				{
+					if (!process.WaitForExit(120000))
+					{
+						process.Kill();
+						Assert.Fail("the executable did not end");
+					}
+				}
+				using (SQLTree.Data.IDataAccessor da = mServer.Connect(reference))
+				{
+					object[][] rows = da.GetDataRaw("SELECT ID FROM Made");
+					Assert.Single(rows);
+					Assert.Equal(42, rows[0][0]);
+				}
 			}
-			using (SQLTree.Data.IDataAccessor da = mServer.Connect(setup))
+			finally
 			{
-				object[][] rows = da.GetDataRaw("SELECT ID FROM Made");
-				Assert.Single(rows);
-				Assert.Equal(42, rows[0][0]);
+				Directory.Delete(folder, true);
 			}
-			Directory.Delete(folder, true);
 		}
 	}
 }

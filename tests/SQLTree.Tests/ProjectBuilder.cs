@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
 using SQLTree.Main;
 using SQLTree.Main.Actions;
 
@@ -40,8 +41,10 @@ namespace SQLTree.Tests
 		}
 
 		/// <summary>
-		/// Runs unattended and returns the dialog's messages; code actions compile against
-		/// SQLTree.exe in the current folder, as in the program's own folder.
+		/// Runs unattended and returns the dialog's messages, each "action: message"; code actions
+		/// compile against SQLTree.exe in the current folder, as in the program's own folder. A
+		/// failing action ends the run at once: the handler below comes before the dialog's own,
+		/// so no Abort/Retry/Ignore box waits for a click.
 		/// </summary>
 		public static List<string> Run(params IAction[] actions)
 		{
@@ -51,10 +54,19 @@ namespace SQLTree.Tests
 			{
 				action.Compile(engine);
 			}
+			engine.ActionError += delegate(object sender, ActionErrorEventArgs args)
+			{
+				throw new Exception("Unattended run ended: " + args.Action.Name + " failed", args.Exception);
+			};
 			using (ExecuteProgress progress = new ExecuteProgress(engine, actions, true))
 			{
 				progress.ShowDialog();
-				return progress.MessageLines;
+				List<string> lines = new List<string>();
+				foreach (ListViewItem item in ((ListView)progress.Controls.Find("lvMessages", true)[0]).Items)
+				{
+					lines.Add(item.SubItems[0].Text + ": " + item.SubItems[2].Text);
+				}
+				return lines;
 			}
 		}
 	}

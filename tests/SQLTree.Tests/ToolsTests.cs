@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
 using Microsoft.Win32;
 using SQLTree.Data;
 using SQLTree.Main;
@@ -57,28 +58,42 @@ namespace SQLTree.Tests
 			Registry.CurrentUser.DeleteSubKeyTree(key);
 		}
 
+		/// <summary>
+		/// Types the SQL, clicks Run and returns the status line.
+		/// </summary>
+		private static string RunQuery(Form window, string sql)
+		{
+			window.Controls.Find("tecQuery", true)[0].Text = sql;
+			((Button)window.Controls.Find("btnRun", true)[0]).PerformClick();
+			return window.Controls.Find("lblStatus", true)[0].Text;
+		}
+
 		[Fact]
 		public void SandboxShowsRowsWithColumnNamesOrTheError()
 		{
 			SetupAction setup = mServer.MakeSetup();
-			using (QuerySandboxWindow window = new QuerySandboxWindow(setup.MakeDataAccessor(null)))
+			new ShowQuerySandboxGlobalCommand().Execute(setup);
+			Form window = null;
+			foreach (Form form in Application.OpenForms)
 			{
-				window.Show();
-				window.Query = "CREATE TABLE S (ID int, Name nvarchar(9))";
-				window.RunQuery();
-				window.Query = "INSERT INTO S VALUES (1, 'one')";
-				window.RunQuery();
-				Assert.Equal("1 rows affected", window.Status);
-				window.Query = "SELECT ID, Name AS Label FROM S";
-				window.RunQuery();
-				Assert.Equal("1 rows", window.Status);
-				Assert.Equal("Label", window.Results.Columns[1].ColumnName);
-				Assert.Equal("one", window.Results.Rows[0][1]);
+				if (form is QuerySandboxWindow) window = form;
+			}
+			Assert.NotNull(window);
+			try
+			{
+				RunQuery(window, "CREATE TABLE S (ID int, Name nvarchar(9))");
+				Assert.Equal("1 rows affected", RunQuery(window, "INSERT INTO S VALUES (1, 'one')"));
+				Assert.Equal("1 rows", RunQuery(window, "SELECT ID, Name AS Label FROM S"));
+				DataGridView grid = (DataGridView)window.Controls.Find("dgvResults", true)[0];
+				Assert.Equal("Label", grid.Columns[1].HeaderText);
+				Assert.Equal("one", grid.Rows[0].Cells[1].Value);
 
-				window.Query = "SELECT * FROM Nowhere";
-				window.RunQuery();
-				Assert.Contains("Nowhere", window.Status);
+				Assert.Contains("Nowhere", RunQuery(window, "SELECT * FROM Nowhere"));
+			}
+			finally
+			{
 				window.Close();
+				window.Dispose();
 			}
 		}
 

@@ -56,18 +56,35 @@ namespace SQLTree.Tests
 		}
 
 		/// <summary>
-		/// Drops the node onto the target, or with none onto empty space below the nodes, as the
-		/// tree's drag and drop handlers see it.
+		/// Drags the node over the target, or with none over empty space below the nodes, as the
+		/// tree's DragOver handler sees it.
 		/// </summary>
-		public void Drop(TreeNode node, TreeNode target, int keyState)
+		private DragEventArgs Drag(TreeNode node, TreeNode target, int keyState)
 		{
 			System.Drawing.Point point = Tree.PointToScreen(target == null ? new System.Drawing.Point(100, Tree.Height - 5) : new System.Drawing.Point(target.Bounds.X + 2, target.Bounds.Y + target.Bounds.Height / 2));
 			DragEventArgs args = new DragEventArgs(new DataObject(node), keyState, point.X, point.Y, DragDropEffects.Move | DragDropEffects.Link, DragDropEffects.None);
 			typeof(MainWindow).GetField("mDragNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Window, node);
-			foreach (string handler in new string[] { "trvActions_DragOver", "trvActions_DragDrop" })
+			typeof(MainWindow).GetMethod("trvActions_DragOver", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Window, new object[] { Tree, args });
+			return args;
+		}
+
+		/// <summary>
+		/// The effect that DragOver shows.
+		/// </summary>
+		public DragDropEffects DragOver(TreeNode node, TreeNode target, int keyState)
+		{
+			return Drag(node, target, keyState).Effect;
+		}
+
+		/// <summary>
+		/// Drags, and drops where the effect is not None.
+		/// </summary>
+		public void Drop(TreeNode node, TreeNode target, int keyState)
+		{
+			DragEventArgs args = Drag(node, target, keyState);
+			if (args.Effect != DragDropEffects.None)
 			{
-				typeof(MainWindow).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Window, new object[] { Tree, args });
-				if (args.Effect == DragDropEffects.None) return;
+				typeof(MainWindow).GetMethod("trvActions_DragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Window, new object[] { Tree, args });
 			}
 		}
 
