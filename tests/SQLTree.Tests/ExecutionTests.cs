@@ -63,12 +63,7 @@ namespace SQLTree.Tests
 		/// </summary>
 		private bool RunWithAnswers(IAction[] actions, Queue<string> answers, Action onError)
 		{
-			Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-			ExecutionEngine engine = new ExecutionEngine();
-			foreach (IAction action in actions)
-			{
-				action.Compile(engine);
-			}
+			ExecutionEngine engine = ProjectBuilder.Compile(actions);
 			engine.ActionError += delegate(object sender, ActionErrorEventArgs args)
 			{
 				miQuestions++;

@@ -196,8 +196,7 @@ namespace SQLTree.Tests
 					Assert.IsAssignableFrom<ActionPageBase>(driver.Pages.SelectedTab.Controls[0]);
 				}
 				Assert.Equal(6, driver.Pages.TabCount);
-				typeof(MainWindow).GetMethod("trvActions_AfterLabelEdit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-					.Invoke(driver.Window, new object[] { driver.Tree, new NodeLabelEditEventArgs(driver.Tree.SelectedNode, "Renamed") });
+				driver.Handle("trvActions_AfterLabelEdit", driver.Tree, new NodeLabelEditEventArgs(driver.Tree.SelectedNode, "Renamed"));
 				Assert.Equal("Renamed", ((IAction)driver.Tree.SelectedNode.Tag).Name);
 				Assert.Equal("Renamed", driver.Pages.SelectedTab.Text);
 				VariableAction variables = (VariableAction)driver.Tree.SelectedNode.Tag;

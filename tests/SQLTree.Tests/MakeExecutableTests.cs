@@ -25,7 +25,7 @@ namespace SQLTree.Tests
 		[Fact]
 		public void WrittenExecutableRunsTheEmbeddedProjectFromAnyFolder()
 		{
-			SetupAction reference = mServer.MakeSetup();
+			SetupAction setup;
 			string folder = Path.Combine(Path.GetTempPath(), "SQLTree.Exe." + Guid.NewGuid().ToString("N"));
 			string exe = Path.Combine(folder, "Project.exe");
 			Directory.CreateDirectory(folder);
@@ -35,12 +35,8 @@ namespace SQLTree.Tests
 				{
 					TreeNode root = driver.Tree.Nodes[0];
 					driver.Tree.SelectedNode = root;
-					SetupAction setup = (SetupAction)driver.New("Setup").Tag;
-					setup.Server = reference.Server;
-					setup.Database = reference.Database;
-					setup.Mode = reference.Mode;
-					setup.UserName = reference.UserName;
-					setup.Password = reference.Password;
+					setup = (SetupAction)driver.New("Setup").Tag;
+					mServer.PointAt(setup);
 					driver.Tree.SelectedNode = root;
 					((VariableAction)driver.New("Global Variables").Tag).VariableInstances.Add(new VariableInstance("Value", "Int32", "42", ""));
 					driver.Tree.SelectedNode = root;
@@ -66,7 +62,7 @@ namespace SQLTree.Tests
 						Assert.Fail("the executable did not end");
 					}
 				}
-				using (SQLTree.Data.IDataAccessor da = mServer.Connect(reference))
+				using (SQLTree.Data.IDataAccessor da = mServer.Connect(setup))
 				{
 					object[][] rows = da.GetDataRaw("SELECT ID FROM Made");
 					Assert.Single(rows);

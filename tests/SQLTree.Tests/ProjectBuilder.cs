@@ -41,12 +41,10 @@ namespace SQLTree.Tests
 		}
 
 		/// <summary>
-		/// Runs unattended and returns the dialog's messages, each "action: message"; code actions
-		/// compile against SQLTree.exe in the current folder, as in the program's own folder. A
-		/// failing action ends the run at once: the handler below comes before the dialog's own,
-		/// so no Abort/Retry/Ignore box waits for a click.
+		/// Compiles the actions into one new engine; code actions compile against SQLTree.exe in
+		/// the current folder, as in the program's own folder.
 		/// </summary>
-		public static List<string> Run(params IAction[] actions)
+		public static ExecutionEngine Compile(IAction[] actions)
 		{
 			Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
 			ExecutionEngine engine = new ExecutionEngine();
@@ -54,6 +52,17 @@ namespace SQLTree.Tests
 			{
 				action.Compile(engine);
 			}
+			return engine;
+		}
+
+		/// <summary>
+		/// Runs unattended and returns the dialog's messages, each "action: message". A failing
+		/// action ends the run at once: the handler below comes before the dialog's own, so no
+		/// Abort/Retry/Ignore box waits for a click.
+		/// </summary>
+		public static List<string> Run(params IAction[] actions)
+		{
+			ExecutionEngine engine = Compile(actions);
 			engine.ActionError += delegate(object sender, ActionErrorEventArgs args)
 			{
 				throw new Exception("Unattended run ended: " + args.Action.Name + " failed", args.Exception);

@@ -45,12 +45,20 @@ namespace SQLTree.Tests
 		public SetupAction MakeSetup()
 		{
 			SetupAction setup = (SetupAction)new SetupActionType().CreateNewAction("Setup");
+			PointAt(setup);
+			return setup;
+		}
+
+		/// <summary>
+		/// Points a setup action at a new empty database of this server.
+		/// </summary>
+		public void PointAt(SetupAction setup)
+		{
 			setup.Server = Server;
 			setup.Database = "db" + (++miDatabases);
 			setup.Mode = SetupAction.AuthenticationMode.SQLServer;
 			setup.UserName = "tester";
 			setup.Password = "secret";
-			return setup;
 		}
 
 		public IDataAccessor Connect(SetupAction setup)

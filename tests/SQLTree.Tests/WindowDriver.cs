@@ -26,9 +26,17 @@ namespace SQLTree.Tests
 			return (T)typeof(MainWindow).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Window);
 		}
 
+		/// <summary>
+		/// Calls the window's event handler with the sender and arguments that its event gives.
+		/// </summary>
+		public void Handle(string handler, object sender, EventArgs args)
+		{
+			typeof(MainWindow).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Window, new object[] { sender, args });
+		}
+
 		public void Click(string handler, object sender)
 		{
-			typeof(MainWindow).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Window, new object[] { sender, EventArgs.Empty });
+			Handle(handler, sender, EventArgs.Empty);
 			Application.DoEvents();
 		}
 
@@ -64,7 +72,7 @@ namespace SQLTree.Tests
 			System.Drawing.Point point = Tree.PointToScreen(target == null ? new System.Drawing.Point(100, Tree.Height - 5) : new System.Drawing.Point(target.Bounds.X + 2, target.Bounds.Y + target.Bounds.Height / 2));
 			DragEventArgs args = new DragEventArgs(new DataObject(node), keyState, point.X, point.Y, DragDropEffects.Move | DragDropEffects.Link, DragDropEffects.None);
 			typeof(MainWindow).GetField("mDragNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Window, node);
-			typeof(MainWindow).GetMethod("trvActions_DragOver", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Window, new object[] { Tree, args });
+			Handle("trvActions_DragOver", Tree, args);
 			return args;
 		}
 
@@ -84,7 +92,7 @@ namespace SQLTree.Tests
 			DragEventArgs args = Drag(node, target, keyState);
 			if (args.Effect != DragDropEffects.None)
 			{
-				typeof(MainWindow).GetMethod("trvActions_DragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Window, new object[] { Tree, args });
+				Handle("trvActions_DragDrop", Tree, args);
 			}
 		}
 
