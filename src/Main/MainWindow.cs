@@ -857,6 +857,8 @@ namespace SQLTree.Main {
         /// never dragged or treated as an action.
         /// </summary>
         private void ResetProject() {
+            // The focus leaves the pages first: under Mono, clearing a page that holds it throws in TabControl.SelectedTab
+            trvActions.Focus();
             tcPages.TabPages.Clear();
             trvActions.Nodes.Clear();
             cboConfiguration.Items.Clear();
@@ -1240,6 +1242,8 @@ namespace SQLTree.Main {
             foreach (IAction act in oldActions) {
                 act.DataChanged -= new EventHandler(action_DataChanged);
             }
+            // The focus leaves the pages first: under Mono, clearing a page that holds it throws in TabControl.SelectedTab
+            trvActions.Focus();
             tcPages.TabPages.Clear();
             // Add new actions
             LoadFromFile(stream, trvActions, cboConfiguration, mActionTypeDict);

@@ -208,6 +208,43 @@ namespace SQLTree.Tests
 			}
 		}
 
+		[Fact]
+		public void NewAndOpenClearThePagesWhileABoxOnOneHasTheFocus()
+		{
+			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".stp");
+			try
+			{
+				using (WindowDriver driver = new WindowDriver())
+				{
+					driver.Tree.SelectedNode = driver.Tree.Nodes[0];
+					driver.New("SQL Script");
+					driver.Window.SaveToFile(file);
+					FocusServerBoxOnANewSetupPage(driver);
+					Click(driver, "newToolStripMenuItem_Click");
+					Assert.Equal(0, driver.Pages.TabCount);
+					Assert.Equal("Root()", Shape(driver.Tree.Nodes[0]));
+					FocusServerBoxOnANewSetupPage(driver);
+					driver.Window.LoadFromFile(file);
+					Assert.Equal(0, driver.Pages.TabCount);
+					Assert.Equal(new string[] { "SQL Script" }, Names(driver.Tree.Nodes[0].Nodes));
+				}
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
+
+		private static void FocusServerBoxOnANewSetupPage(WindowDriver driver)
+		{
+			driver.Tree.SelectedNode = driver.Tree.Nodes[0];
+			driver.New("Setup");
+			Click(driver, "trvActions_DoubleClick");
+			Control box = driver.Pages.SelectedTab.Controls.Find("txtServer", true)[0];
+			box.Focus();
+			Assert.True(box.Focused);
+		}
+
 		/// <summary>
 		/// The branch's order and parents, as "name(children...)".
 		/// </summary>
