@@ -54,11 +54,13 @@ namespace SQLTree.Data
 			}
 			catch (Exception e)
 			{
-				// The SQL text is kept in the message so a failure shows the statement; the
-				// command is left undisposed on this path.
+				// The SQL text is kept in the message so a failure shows the statement.
 				throw new DataAccessException("Execute failed on SQL\n\n" + sql, e);
 			}
-			cmd.Dispose();
+			finally
+			{
+				cmd.Dispose();
+			}
 
 			return ret;
 		}
@@ -79,6 +81,10 @@ namespace SQLTree.Data
 			{
 				throw new DataAccessException("GetData failed on SQL\n\n" + sql, e);
 			}
+			finally
+			{
+				adapter.Dispose();
+			}
 
 			int rows = dt.Rows.Count;
 			int cols = dt.Columns.Count;
@@ -94,7 +100,6 @@ namespace SQLTree.Data
 				}
 				ret[row] = rowret;
 			}
-			adapter.Dispose();
 			return ret;
 		}
 
@@ -178,6 +183,10 @@ namespace SQLTree.Data
 			{
 				throw new DataAccessException("SetData failed on SQL\n\n" + sb.ToString(), e);
 			}
+			finally
+			{
+				cmd.Dispose();
+			}
 		}
 		protected abstract object GetDbParameterValue(string name, object value);
 
@@ -192,6 +201,9 @@ namespace SQLTree.Data
 		}
 		public virtual void AddData(string table, string[] columns, object[] data)
 		{
+			if (mConnection.Connection.State == ConnectionState.Broken) mConnection.Connection.Close();
+			if (mConnection.Connection.State == ConnectionState.Closed) mConnection.Connection.Open();
+
 			IDbCommand cmd = CreateCommand(mConnection.Connection);
 
 			System.Text.StringBuilder sb = new System.Text.StringBuilder("INSERT INTO ");
@@ -237,6 +249,10 @@ namespace SQLTree.Data
 			{
 				throw new DataAccessException("AddData failed on SQL\n\n" + sb.ToString(), e);
 			}
+			finally
+			{
+				cmd.Dispose();
+			}
 		}
 
 		public virtual void RemoveData(IPrimaryKey pk, string table)
@@ -262,6 +278,8 @@ namespace SQLTree.Data
 			DbDataAdapter adapter = GetDbDataAdapter(sql, mConnection.Connection);
 			DataTable dt = new DataTable();
 			adapter.FillSchema(dt, SchemaType.Source);
+			((IDbDataAdapter)adapter).SelectCommand.Dispose();
+			adapter.Dispose();
 
 			DBOInfo.ColumnInfo[] cols = new DBOInfo.ColumnInfo[dt.Columns.Count];
 			for (int i = 0; i < dt.Columns.Count; i++)

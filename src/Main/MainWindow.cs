@@ -514,6 +514,10 @@ namespace SQLTree.Main {
             // Get raw nodes
             List<TreeNode> tns = GetActionsFromXML(clip, true); //We have to renew the ids here otherwise mixups can occur
             TreeNode tn = trvActions.SelectedNode;
+            // The root has no parent to insert into.
+            if (tn.Parent == null) {
+                return;
+            }
             // Inserting at the original index plus the offset keeps the pasted nodes in clipboard
             // order, all ahead of the selected node.
             int insertAt = tn.Index;
@@ -1001,10 +1005,11 @@ namespace SQLTree.Main {
 
                 TreeNode tnSource = (TreeNode)e.Data.GetData(typeof(TreeNode));
                 TreeNode tnDest = trvActions.GetNodeAt(trvActions.PointToClient(new Point(e.X, e.Y)));
-                // A plain move onto the current parent is refused because it would only detach the
-                // node and append it again at the end. With the control key held (key state bit 8)
-                // the same target is allowed, because that path inserts before the target instead.
-                if (CheckDragValid(tnDest, tnSource) == false || (tnSource.Parent == tnDest && (e.KeyState & 8) == 0)) {
+                // A drop on no node is refused. A plain move onto the current parent is refused
+                // because it would only detach the node and append it again at the end. With the
+                // control key held (key state bit 8) the same target is allowed, because that path
+                // inserts before the target instead.
+                if (tnDest == null || CheckDragValid(tnDest, tnSource) == false || (tnSource.Parent == tnDest && (e.KeyState & 8) == 0)) {
                     return;
                 }
 
@@ -1069,7 +1074,7 @@ namespace SQLTree.Main {
             List<IAction> actions = GetActionsRecursive(trv.Nodes, true);
             if (DoCompileAll(engine, actions, null)) {
                 ConfigSetting cfg = new ConfigSetting(cfgString);
-                ExecuteProgress.ShowDialog(null, engine, actions.ToArray(), null, true);
+                ExecuteProgress.ShowDialog(null, engine, actions.ToArray(), cfg, true);
             }
         }
 

@@ -62,12 +62,12 @@ namespace SQLTree.Utilities
 
 		/// <summary>
 		/// Names are joined with commas and split again, so a name containing a comma comes back as
-		/// two names.
+		/// two names. No settings give no names.
 		/// </summary>
 		public string[] get_SettingNames()
 		{
 			Config cfg = SettingsCfg;
-			return cfg.ItemsToString(",").Split(new char[] {','});
+			return cfg.ItemsToString(",").Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries);
 		}
 
 		/// <summary>

@@ -16,7 +16,13 @@ namespace SQLTree.Utilities
             {
                 FileStream file_stream = file.OpenRead();
                 byte[] result = new byte[file.Length];
-                file_stream.Read(result, 0, result.Length);
+                int read = 0;
+                int count;
+                // A read may return fewer bytes than asked for, so it is repeated up to the end.
+                while (read < result.Length && (count = file_stream.Read(result, read, result.Length - read)) > 0)
+                {
+                    read += count;
+                }
                 file_stream.Close();
                 return result;
             }
@@ -60,8 +66,14 @@ namespace SQLTree.Utilities
             FileInfo file = new FileInfo(path);
             // Create truncates an existing file before writing.
             FileStream fs = file.Create();
-            fs.Write(data, 0, data.Length);
-            fs.Close();
+            try
+            {
+                fs.Write(data, 0, data.Length);
+            }
+            finally
+            {
+                fs.Close();
+            }
         }
     }
 }

@@ -41,6 +41,8 @@ namespace SQLTree.Utilities
 							if (columns != null)
 								if ((index = Array.IndexOf(columns, reader.Name)) != -1)
 									row[index] = ReadValue(reader, types[index], XmlFormat.Normal);
+								else
+									SkipValue(reader);
 						}
 						else if (reader.NodeType == XmlNodeType.EndElement)
 						{
@@ -225,7 +227,11 @@ namespace SQLTree.Utilities
 				if (str == null || str.Length == 0) return null;
 				byte[] bytes = Encoding.HexStringToByteArray(str);
 				MemoryStream ms = new MemoryStream(bytes);
-				Bitmap bitmap = new Bitmap(ms);
+				// A bitmap read from a stream needs that stream for its lifetime, so a copy that
+				// owns its pixels is returned and the stream is closed.
+				Bitmap loaded = new Bitmap(ms);
+				Bitmap bitmap = new Bitmap(loaded);
+				loaded.Dispose();
 				ms.Close();
 				return bitmap;
 			}

@@ -128,6 +128,14 @@ namespace SQLTree.Tests
 			Assert.False(RunWithAnswers(new IAction[] { setup, modify }, new Queue<string>(new string[] { "abort", "abort" }), null));
 			Assert.Equal(1, miQuestions);
 			Assert.Equal(new object[] { "a2", "b", "c1" }, Array.ConvertAll(Query(setup, "SELECT V FROM N ORDER BY ID"), r => r[0]));
+
+			// A column whose name holds the letters "as" is not taken for an alias.
+			SQLScriptAction people = ProjectBuilder.Script("CREATE TABLE P (ID int, LastName nvarchar(10)); INSERT INTO P VALUES (1, 'ann')");
+			ChangeValueCodeAction upper = ProjectBuilder.Create<ChangeValueCodeAction>("Code - Modify Column", "Upper");
+			upper.SQL.ReadFromString("P||ID|LastName||");
+			upper.Code = "public object ChangeValue(object PrimaryKeyColumn, object LastName)\n{\n\treturn ((string)LastName).ToUpper();\n}";
+			Assert.True(RunWithAnswers(new IAction[] { setup, people, upper }, new Queue<string>(new string[] { "abort" }), null));
+			Assert.Equal("ANN", Query(setup, "SELECT LastName FROM P")[0][0]);
 		}
 
 		[Fact]
@@ -163,6 +171,14 @@ namespace SQLTree.Tests
 			plain.Compile(new ExecutionEngine());
 			((PlainCodeActionType)plain.ActionType).DebugInfo.Value = false;
 			Assert.NotEmpty(System.IO.Directory.GetFiles(folder, "*.cs"));
+
+			// A warning alone compiles, and so does a start from another folder.
+			plain.Code = "public void Run()\n{\n\tint unused = 1;\n}";
+			plain.Compile(new ExecutionEngine());
+			Environment.CurrentDirectory = System.IO.Path.GetTempPath();
+			plain.Code = "public void Run()\n{\n}";
+			plain.Compile(new ExecutionEngine());
+			Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
 		}
 	}
 }

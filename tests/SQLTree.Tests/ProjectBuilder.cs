@@ -41,8 +41,8 @@ namespace SQLTree.Tests
 		}
 
 		/// <summary>
-		/// Compiles the actions into one new engine; code actions compile against SQLTree.exe in
-		/// the current folder, as in the program's own folder.
+		/// Compiles the actions into one new engine, from the program's own folder as the README's
+		/// start runs it.
 		/// </summary>
 		public static ExecutionEngine Compile(IAction[] actions)
 		{

@@ -29,6 +29,12 @@ namespace SQLTree.Tests
 			Assert.Equal(Guid.Empty, Xml.StringToValue("", typeof(Guid), XmlFormat.Normal));
 			Assert.Equal(0, Xml.StringToValue("", typeof(int), XmlFormat.Normal));
 			Assert.Throws<FormatException>(() => Xml.StringToValue("x", typeof(int), XmlFormat.Normal));
+
+			// A child that is not among the columns is skipped whole.
+			XmlTextReader list = new XmlTextReader(new StringReader("<List><Row><A>1</A><Other>x</Other><B>2</B></Row><Row><A>3</A><B>4</B></Row></List>"));
+			list.Read();
+			object[][] rows = Xml.ReadListData(list, new string[] { "A", "B" }, new Type[] { typeof(int), typeof(int) });
+			Assert.Equal(new object[][] { new object[] { 1, 2 }, new object[] { 3, 4 } }, rows);
 		}
 
 		[Fact]
@@ -56,6 +62,24 @@ namespace SQLTree.Tests
 			VariableInstanceCollection read = new VariableInstanceCollection();
 			read.ReadFromString(vic.WriteToString() + "\nshort\tline");
 			Assert.Equal(vic.WriteToString(), read.WriteToString());
+
+			// A replaced item leaves the collection and its replacement joins it.
+			VariableInstance d = vic["D"];
+			a.Name = "B";
+			d.Name = "E";
+			Assert.Same(d, vic["E"]);
+			// The list indexer and a bound grid's AddNew keep the names as Add does.
+			System.ComponentModel.IBindingList bound = vic;
+			Assert.Throws<Exception>(() => bound[1] = new VariableInstance("E", "String", "", ""));
+			VariableInstance added = (VariableInstance)bound.AddNew();
+			added.Name = "F";
+			Assert.Same(added, vic["F"]);
+			// Items dropped by Clear or ReadFromString rename freely.
+			vic.Clear();
+			d.Name = "G";
+			VariableInstance readB = read["B"];
+			read.ReadFromString("");
+			readB.Name = "H";
 		}
 
 		[Fact]

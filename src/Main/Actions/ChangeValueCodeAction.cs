@@ -7,6 +7,7 @@ using SQLTree.Utilities;
 using Microsoft.CSharp;
 using System.Windows.Forms;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using SQLTree.Main.Resources;
 
 namespace SQLTree.Main.Actions
@@ -185,8 +186,8 @@ namespace SQLTree.Main.Actions
 			}
 			/// <summary>
 			/// Returns the expression before the last "AS", reduced to its last word: "t.Col AS
-			/// Alias" gives "t.Col". The match is case-insensitive and not word-bounded, so "AS"
-			/// inside a name also splits it.
+			/// Alias" gives "t.Col". The match is case-insensitive and takes "AS" only as a word
+			/// between whitespace, so "AS" inside a name such as "LastName" does not split it.
 			/// </summary>
 			private string ExtractColumn(string column)
 			{
@@ -194,7 +195,8 @@ namespace SQLTree.Main.Actions
 
 				column = column.Trim(trimChars);
 
-				int i = column.ToUpper().LastIndexOf(AS);
+				Match match = Regex.Match(column, @"\s" + AS + @"\s", RegexOptions.IgnoreCase | RegexOptions.RightToLeft);
+				int i = match.Success ? match.Index + 1 : -1;
 				if (i != -1)
 				{
 					string retVal = column.Substring(0, i);

@@ -92,11 +92,11 @@ namespace SQLTree.Main.Actions
                 // the value. A null value only applies to options of reference type.
                 if ((value != null && go.Type == value.GetType()) || (value == null && !go.Type.IsValueType))
                 {
-                    // Returns as soon as a matching option already holds the value. Later options
-                    // in the group are then not updated and nothing is written to settings.
+                    // An option that already holds the value is left as it is; the later options in
+                    // the group are still updated and the setting is still written.
                     if (object.Equals(go.Value, value))
                     {
-                        return;
+                        continue;
                     }
                     else
                     {

@@ -201,9 +201,9 @@ namespace SQLTree.Main.Actions
 
         public static Assembly DoCompile(string template, string code, VariableInstanceCollection vic, bool generateDebugInfo)
         {
-            // References given to the compiler. SQLTree.exe is included so the generated code can
-            // derive from ExecuteBase.
-            string sAssemblieNames = "System.dll|System.Data.dll|System.Drawing.dll|System.Windows.Forms.dll|System.Xml.dll|SQLTree.exe";
+            // References given to the compiler. This program's own file (SQLTree.exe), by its full
+            // path, is included so the generated code can derive from ExecuteBase.
+            string sAssemblieNames = "System.dll|System.Data.dll|System.Drawing.dll|System.Windows.Forms.dll|System.Xml.dll|" + typeof(PlainCodeAction).Assembly.Location;
 
             string toCompile = template;
 
@@ -264,8 +264,9 @@ namespace SQLTree.Main.Actions
                 toCompile
                 );
 
-            // Errors also holds warnings, so any entry in it makes this method throw.
-            if (results.Errors.Count > 0)
+            // Errors also holds warnings; only an entry that is an error makes this method throw,
+            // and its message then lists the warnings too.
+            if (results.Errors.HasErrors)
             {
                 string errorMessages = "";
                 foreach (CompilerError error in results.Errors)

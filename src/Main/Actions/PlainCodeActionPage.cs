@@ -15,9 +15,9 @@ namespace SQLTree.Main.Actions
             mAction = action;
             InitializeComponent();
 
-            // Resolved against the current working directory, not the executable's folder, so a
-            // different start directory finds no highlighting files.
-            string resourcesPath = System.IO.Path.GetFullPath("Resources\\");
+            // Resolved against the executable's folder, so any start directory finds the
+            // highlighting files.
+            string resourcesPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(Application.StartupPath, "Resources\\"));
             FileSyntaxModeProvider fileSyntaxModeProvider = new FileSyntaxModeProvider(resourcesPath);
             HighlightingManager.Manager.AddSyntaxModeFileProvider(fileSyntaxModeProvider);
             // Looks up the highlighter by name after the provider is registered, which is why this

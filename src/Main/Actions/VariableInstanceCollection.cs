@@ -90,8 +90,10 @@ namespace SQLTree.Main.Actions {
                     throw new Exception("Duplicate Names not allowed");
                 }
                 mIndices.Remove(oldItem.Name);
+                RemoveHandlers(oldItem);
                 mList[index] = value;
                 mIndices.Add(value.Name, value);
+                AddHandlers(value);
 
                 FireContentChanged(index);
             }
@@ -129,6 +131,9 @@ namespace SQLTree.Main.Actions {
             }
         }
         public void Clear() {
+            foreach (VariableInstance item in mList) {
+                RemoveHandlers(item);
+            }
             mList.Clear();
             mIndices.Clear();
             if (ListChanged != null) {
@@ -196,7 +201,8 @@ namespace SQLTree.Main.Actions {
         }
         object IBindingList.AddNew() {
             VariableInstance item = new VariableInstance();
-            mList.Add(item);
+            item.Name = "";
+            Add(item);
             return item;
         }
 
@@ -262,7 +268,7 @@ namespace SQLTree.Main.Actions {
                 return mList[index];
             }
             set {
-                mList[index] = (VariableInstance)value;
+                this[index] = (VariableInstance)value;
             }
         }
 
@@ -303,6 +309,9 @@ namespace SQLTree.Main.Actions {
         /// mIndices.Add throw, with the earlier lines already loaded.
         /// </summary>
         public void ReadFromString(string str) {
+            foreach (VariableInstance item in mList) {
+                RemoveHandlers(item);
+            }
             mList.Clear();
             mIndices.Clear();
             foreach (string rawline in str.Split('\n')) {

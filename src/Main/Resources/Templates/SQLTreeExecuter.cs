@@ -9,8 +9,7 @@ namespace SQLTree.Executer
 	/// The standalone executable that Make Executable writes. It carries the program
 	/// (SQLTree.exe), the project (Source.stp) and the settings (Settings.cfg) as resources, and
 	/// runs the project's active actions in the progress dialog. The program is written to a
-	/// folder of its own, which becomes the current directory, because code actions reference
-	/// SQLTree.exe by file name when they compile.
+	/// folder of its own, which is the current directory while the actions run.
 	/// </summary>
 	public class Program
 	{
