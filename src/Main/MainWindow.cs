@@ -166,7 +166,7 @@ namespace SQLTree.Main {
             //Load options
             ResetProject();
             if (sps.Value == StartupProjectSource.LoadLast) {
-                string last = mSettings.get_Setting("LastProject", "");
+                string last = mSettings.GetSetting("LastProject", "");
                 if (last != "") {
                     try {
                         this.LoadFromFile(last);
@@ -557,7 +557,7 @@ namespace SQLTree.Main {
             // Clearing the stored last project stops the next startup from loading a file the user
             // has left.
             msFileName = null;
-            mSettings.set_Setting("LastProject", "");
+            mSettings.SetSetting("LastProject", "");
             tslFileName.Text = "<none>";
             ResetProject();
         }
@@ -568,7 +568,7 @@ namespace SQLTree.Main {
             ofd.Filter = "SQLTree Projects (*.stp)|*.stp|All Files (*.*)|*.*";
             if (ofd.ShowDialog() == DialogResult.OK) {
                 msFileName = ofd.FileName;
-                mSettings.set_Setting("LastProject", msFileName);
+                mSettings.SetSetting("LastProject", msFileName);
                 tslFileName.Text = msFileName;
                 this.LoadFromFile(msFileName);
                 mbDataChanged = false;
@@ -591,7 +591,7 @@ namespace SQLTree.Main {
             sfd.Filter = "SQLTree Projects (*.stp)|*.stp|All Files (*.*)|*.*";
             if (sfd.ShowDialog(this) == DialogResult.OK) {
                 msFileName = sfd.FileName;
-                mSettings.set_Setting("LastProject", msFileName);
+                mSettings.SetSetting("LastProject", msFileName);
                 this.SaveToFile(msFileName);
                 tslFileName.Text = msFileName;
                 mbDataChanged = false;

@@ -32,7 +32,7 @@ namespace SQLTree.Utilities
 		/// <summary>
 		/// Creates the named setting if it is missing, then sets its value.
 		/// </summary>
-		public void set_Setting(string sName, string value)
+		public void SetSetting(string sName, string value)
 		{
 			Config cfg = SettingsCfg;
 			Config cfgSetting = cfg[sName];
@@ -42,7 +42,7 @@ namespace SQLTree.Utilities
 			cfgSetting.Value = value;
 		}
 
-		public string get_Setting(string sName)
+		public string GetSetting(string sName)
 		{
 			Config cfg = SettingsCfg;
 			Config cfgSetting = cfg[sName];
@@ -52,9 +52,9 @@ namespace SQLTree.Utilities
 			return cfgSetting.Value;
 		}
 
-		public string get_Setting(string sName, string sDefault)
+		public string GetSetting(string sName, string sDefault)
 		{
-			string sRes = this.get_Setting(sName);
+			string sRes = this.GetSetting(sName);
 			if ( sRes != null )
 				return sRes;
 			return sDefault;
@@ -64,7 +64,7 @@ namespace SQLTree.Utilities
 		/// Names are joined with commas and split again, so a name containing a comma comes back as
 		/// two names. No settings give no names.
 		/// </summary>
-		public string[] get_SettingNames()
+		public string[] GetSettingNames()
 		{
 			Config cfg = SettingsCfg;
 			return cfg.ItemsToString(",").Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries);
@@ -162,13 +162,13 @@ namespace SQLTree.Utilities
 		/// </summary>
 		public void CopyTo(ISettings settings, bool recursive)
 		{
-			string[] settingsNames = this.get_SettingNames();
+			string[] settingsNames = this.GetSettingNames();
 			string setting;
 
 			for ( int k = 0;k < settingsNames.Length;k++ )
 			{
 				setting = settingsNames[k];
-				settings.set_Setting(setting,this.get_Setting(setting));
+				settings.SetSetting(setting,this.GetSetting(setting));
 			}
 
 			if ( recursive )

@@ -7,10 +7,10 @@ namespace SQLTree.Utilities
 	{
 		string Name { get; }
 
-		string get_Setting(string sName);
-		string get_Setting(string sName, string sDefault);
-		string[] get_SettingNames();
-		void set_Setting(string sName, string Value);
+		string GetSetting(string sName);
+		string GetSetting(string sName, string sDefault);
+		string[] GetSettingNames();
+		void SetSetting(string sName, string value);
 		
 		ISettings this[string name] { get; }
 		ISettings this[int index] { get; }

@@ -34,14 +34,14 @@ namespace SQLTree.Utilities
 			}
 		}
 
-		public void set_Setting(string sName, string value) {
+		public void SetSetting(string sName, string value) {
 			mKey.SetValue(sName, value);
 		}
-		public string get_Setting(string sName) {
-			return get_Setting(sName, "");
+		public string GetSetting(string sName) {
+			return GetSetting(sName, "");
 		}
 
-		public string get_Setting(string sName, string sDefault) {
+		public string GetSetting(string sName, string sDefault) {
 			// GetValue returns the default when the value is missing. A value that is not a
 			// string, such as a DWORD, fails the cast and also gives the default.
 			object o = mKey.GetValue(sName, sDefault);
@@ -53,7 +53,7 @@ namespace SQLTree.Utilities
 			}
 		}
 
-		public string[] get_SettingNames() {
+		public string[] GetSettingNames() {
 			return mKey.GetValueNames();
 		}
 
@@ -89,9 +89,9 @@ namespace SQLTree.Utilities
 		/// </summary>
 		public void CopyTo(ISettings settings, bool recursive)
 		{
-			foreach (string name in get_SettingNames())
+			foreach (string name in GetSettingNames())
 			{
-				settings.set_Setting(name, get_Setting(name));
+				settings.SetSetting(name, GetSetting(name));
 			}
 			if (recursive)
 			{

@@ -158,7 +158,7 @@ namespace SQLTree.Tests
 			manager.SetGlobalOptionValue("Cat", "Same", true);
 			Assert.True(first.Value);
 			Assert.True(second.Value);
-			Assert.Equal("True", settings.get_Setting("Cat|Same"));
+			Assert.Equal("True", settings.GetSetting("Cat|Same"));
 			Assert.Throws<KeyNotFoundException>(() => manager.SetGlobalOptionValue("Cat", "Missing", 1));
 		}
 	}

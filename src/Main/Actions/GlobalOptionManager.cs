@@ -106,7 +106,7 @@ namespace SQLTree.Main.Actions
             }
             // The setting is written even when no option in the group matched the type of the
             // value.
-            mSettings.set_Setting(MakeSettingName(category, name), Xml.ValueToString(value, XmlFormat.Normal));
+            mSettings.SetSetting(MakeSettingName(category, name), Xml.ValueToString(value, XmlFormat.Normal));
         }
 
         private void LoadValuesFromSettings(ISettings value)
@@ -117,7 +117,7 @@ namespace SQLTree.Main.Actions
                 {
                     // The settings key is category and name joined by a bar, e.g. category "A" and
                     // name "B" give "A|B". A missing key leaves the option values unchanged.
-                    string settingValue = value.get_Setting(MakeSettingName(category.Key, name.Key), null);
+                    string settingValue = value.GetSetting(MakeSettingName(category.Key, name.Key), null);
                     if (settingValue != null)
                     {
                         foreach (GlobalOption go in name.Value)
