@@ -9,7 +9,7 @@ namespace SQLTree.Data
 	public interface IPrimaryKey
 	{
 		string MakeClause();
-		string MakeClause(string columName);
+		string MakeClause(string columnName);
 		void ToData(object[] data);
 		Guid ToGuid();
 	}

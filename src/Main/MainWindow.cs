@@ -31,7 +31,7 @@ namespace SQLTree.Main {
         ISettings mSettings;
         GlobalOptionManager mGOM;
         TabPage mLastTabPage;
-        bool mbIngore_cboConfiguration_SelectedIndexChanged;
+        bool mbIgnore_cboConfiguration_SelectedIndexChanged;
         TreeNode mDragNode;
         TreeNode lastHighlightedNode;
 
@@ -361,8 +361,8 @@ namespace SQLTree.Main {
             // Selecting an item by its typed text would raise SelectedIndexChanged and apply that
             // configuration over the current tree before it is saved. The flag suppresses that,
             // and its earlier value is restored afterwards.
-            bool mbOldIOTS = mbIngore_cboConfiguration_SelectedIndexChanged;
-            mbIngore_cboConfiguration_SelectedIndexChanged = true;
+            bool bOldIgnore = mbIgnore_cboConfiguration_SelectedIndexChanged;
+            mbIgnore_cboConfiguration_SelectedIndexChanged = true;
 
             try {
                 SelectItemMatchingText(cboConfiguration);
@@ -378,7 +378,7 @@ namespace SQLTree.Main {
                 }
             }
             finally {
-                mbIngore_cboConfiguration_SelectedIndexChanged = mbOldIOTS;
+                mbIgnore_cboConfiguration_SelectedIndexChanged = bOldIgnore;
             }
         }
 
@@ -386,7 +386,7 @@ namespace SQLTree.Main {
         /// Handles the changing of the config dropdown
         /// </summary>
         private void cboConfiguration_SelectedIndexChanged(object sender, EventArgs e) {
-            if (mbIngore_cboConfiguration_SelectedIndexChanged) {
+            if (mbIgnore_cboConfiguration_SelectedIndexChanged) {
                 return;
             }
             ActionActiveConfig current = (ActionActiveConfig)cboConfiguration.SelectedItem;

@@ -211,7 +211,7 @@ namespace SQLTree.Main.Actions
             
         }
 
-        public virtual void VaildateForGenerateExecutable(List<Exception> errors)
+        public virtual void ValidateForGenerateExecutable(List<Exception> errors)
         {
             
         }

@@ -22,7 +22,7 @@ namespace SQLTree.Main.Actions
 		string Name { get; set; }
 		IActionType ActionType { get; }
 
-		void VaildateForGenerateExecutable(List<Exception> errors);
+		void ValidateForGenerateExecutable(List<Exception> errors);
 
 		void SaveToXml(XmlWriter writer);
 		void ReadFromXml(XmlReader reader, bool keepIDs);

@@ -203,7 +203,7 @@ namespace SQLTree.Main.Actions
         {
             // References given to the compiler. This program's own file (SQLTree.exe), by its full
             // path, is included so the generated code can derive from ExecuteBase.
-            string sAssemblieNames = "System.dll|System.Data.dll|System.Drawing.dll|System.Windows.Forms.dll|System.Xml.dll|" + typeof(PlainCodeAction).Assembly.Location;
+            string sAssemblyNames = "System.dll|System.Data.dll|System.Drawing.dll|System.Windows.Forms.dll|System.Xml.dll|" + typeof(PlainCodeAction).Assembly.Location;
 
             string toCompile = template;
 
@@ -239,7 +239,7 @@ namespace SQLTree.Main.Actions
             }
 
             CSharpCodeProvider compiler = new CSharpCodeProvider();
-            CompilerParameters compilerParameters = new CompilerParameters(sAssemblieNames.Split('|'));
+            CompilerParameters compilerParameters = new CompilerParameters(sAssemblyNames.Split('|'));
             compilerParameters.GenerateExecutable = false;
             if (generateDebugInfo)
             {

@@ -77,7 +77,7 @@ namespace SQLTree.Utilities.Plugins
                                 types[j].IsPublic &&
                                 types[j].GetCustomAttributes(typeof(IgnoreAsPluginAttribute), false).Length == 0)
 							{
-								Add(CreatNewItem(source, types[j].FullName));
+								Add(CreateNewItem(source, types[j].FullName));
 							}
 						}
 					}
@@ -90,7 +90,7 @@ namespace SQLTree.Utilities.Plugins
 			}
 		}
 
-		private PluginItem<T> CreatNewItem(Assembly assembly, string className) {
+		private PluginItem<T> CreateNewItem(Assembly assembly, string className) {
 			return new PluginItem<T>(assembly, className);
 		}
 
