@@ -368,7 +368,7 @@ namespace SQLTree.Main.Actions
 			string clause = VariableAction.InjectVariableValues(vic, mSQLSelectData.Clause);
 			// GetAllColumns returns the primary key, the data column, then the extras, so each
 			// fetched row is laid out in that order before it is handed to ChangeValue.
-			string[] extraCols = InjectVariableValues(vic, mSQLSelectData.GetAllColumns());
+			string[] allCols = InjectVariableValues(vic, mSQLSelectData.GetAllColumns());
 
 			// Modifier is inserted verbatim (e.g. "TOP 100"); an empty modifier still adds a
 			// single space.
@@ -391,7 +391,7 @@ namespace SQLTree.Main.Actions
 				engine.PostMessage(this, ActionMessageType.Info, "Retrieving PrimaryKeys");
 
 				//Check the message time
-				DateTime LastMessageTime = DateTime.Now - TimeSpan.FromMilliseconds(100);
+				DateTime lastMessageTime = DateTime.Now - TimeSpan.FromMilliseconds(100);
 
 				object[][] rawData = da.GetDataRaw(sql);
 				int count = rawData.Length;
@@ -400,42 +400,42 @@ namespace SQLTree.Main.Actions
 				for (int i = 0; i < count; i++)
 				{
 					//if some time has elapsed
-					if ((DateTime.Now - LastMessageTime).TotalMilliseconds >= 100)
+					if ((DateTime.Now - lastMessageTime).TotalMilliseconds >= 100)
 					{
 						engine.PostMessage(this, ActionMessageType.Progress, "Processing Item " + (i + 1) + "/" + countStr, "ProgressCounter");
-						LastMessageTime = DateTime.Now;
+						lastMessageTime = DateTime.Now;
 					}
 
 					try
 					{
 						object key = rawData[i][0];
 
-						string clause1 = " WHERE " + primKey + " = ";
+						string keyClause = " WHERE " + primKey + " = ";
 						// Guid and string keys are quoted with embedded single quotes doubled,
 						// e.g. O'Neil becomes 'O''Neil'; any other key type is written with
 						// ToString unquoted.
 						if (key is Guid || key is string)
 						{
-							clause1 += "'" + key.ToString().Replace("'", "''") + "'";
+							keyClause += "'" + key.ToString().Replace("'", "''") + "'";
 						}
 						else
 						{
-							clause1 += key.ToString();
+							keyClause += key.ToString();
 						}
 
 						// The key query selects the whole column list for one row; only the first
 						// returned row is passed on, and an empty result skips the row without
 						// error.
-						object[][] retVal = da.GetDataRaw(targ, extraCols, clause1);
-						if (retVal != null && retVal.Length > 0)
+						object[][] rows = da.GetDataRaw(targ, allCols, keyClause);
+						if (rows != null && rows.Length > 0)
 						{
-							object retVal1 = mCompiledClass.ChangeValue(retVal[0]);
+							object newValue = mCompiledClass.ChangeValue(rows[0]);
 
 							// A null return from the user code means "leave this row unchanged";
 							// only non-null values are written back to the data column.
-							if (retVal1 != null)
+							if (newValue != null)
 							{
-								da.SetData(targ, new string[1] { dataCol }, new object[1] { retVal1 }, clause1);
+								da.SetData(targ, new string[1] { dataCol }, new object[1] { newValue }, keyClause);
 							}
 						}
 					}
@@ -503,12 +503,12 @@ namespace SQLTree.Main.Actions
 			}
 		}
 
-		private string[] InjectVariableValues(VariableInstanceCollection vic, string[] p)
+		private string[] InjectVariableValues(VariableInstanceCollection vic, string[] values)
 		{
-			string[] retVal = new string[p.Length];
+			string[] retVal = new string[values.Length];
 			for (int i = 0; i < retVal.Length; i++)
 			{
-				retVal[i] = VariableAction.InjectVariableValues(vic, p[i]);
+				retVal[i] = VariableAction.InjectVariableValues(vic, values[i]);
 			}
 			return retVal;
 		}
