@@ -360,11 +360,11 @@ namespace SQLTree.Data
 			}
 			else if (type == typeof(double))
 			{
-				// Enums map to the column type of their underlying integer type.
 				return "double";
 			}
 			else if (type.IsEnum)
 			{
+				// Enums map to the column type of their underlying integer type.
 				return MakeDBTypeString(Enum.GetUnderlyingType(type));
 			}
 

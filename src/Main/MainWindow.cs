@@ -754,7 +754,7 @@ namespace SQLTree.Main {
             // Shortcut keys can call Click on an item that the drop-down disabled, so the enabled
             // state is checked again here.
             if (!tsi.Enabled) {
-                return; //This needs to be here because ShortcutKeys will bypass this check
+                return;
             }
 
             TreeNode sel = trvActions.SelectedNode;
@@ -1167,7 +1167,7 @@ namespace SQLTree.Main {
             SaveToFile(fnXml, trv, null);
             cp.EmbeddedResources.Add(fnXml);
 
-            // Add current SQLTree.DLL file.
+            // Add current SQLTree.exe file.
             Assembly asm = Assembly.GetExecutingAssembly();
             string location = asm.Location;
             byte[] data = FileIO.LoadBinaryFile(location);
@@ -1328,9 +1328,9 @@ namespace SQLTree.Main {
                 switch (reader.NodeType) {
                     case XmlNodeType.Element: // The node is an element.
                         string sname = XmlConvert.DecodeName(reader.Name);
-                        ActionActiveConfig at = new ActionActiveConfig(sname);
-                        at.ReadFromXml(reader);                        
-                        rtn.Add(at);                        
+                        ActionActiveConfig config = new ActionActiveConfig(sname);
+                        config.ReadFromXml(reader);                        
+                        rtn.Add(config);                        
                         break;
                     case XmlNodeType.EndElement: //Display the end of the element.
                         if (reader.Name == strName && reader.Depth == iDepth) {

@@ -16,9 +16,9 @@ namespace SQLTree.Utilities
 		{
 			// UTF-8 bytes of the input are hashed, so the same text always gives the same
 			// 40-character uppercase hex digest (20 SHA-1 bytes, two digits each).
-			Byte[] str  = System.Text.Encoding.UTF8.GetBytes(input);
+			Byte[] inputBytes = System.Text.Encoding.UTF8.GetBytes(input);
 			SHA1 sha = new SHA1CryptoServiceProvider();
-			Byte[] hash = sha.ComputeHash(str);
+			Byte[] hash = sha.ComputeHash(inputBytes);
 			return ByteArrayToHexString(hash);
 		}
 

@@ -109,7 +109,7 @@ namespace SQLTree.Main.Actions
             mSettings.SetSetting(MakeSettingName(category, name), Xml.ValueToString(value, XmlFormat.Normal));
         }
 
-        private void LoadValuesFromSettings(ISettings value)
+        private void LoadValuesFromSettings(ISettings settings)
         {
             foreach (KeyValuePair<string, Dictionary<string, List<GlobalOption>>> category in mGlobalOptions)
             {
@@ -117,7 +117,7 @@ namespace SQLTree.Main.Actions
                 {
                     // The settings key is category and name joined by a bar, e.g. category "A" and
                     // name "B" give "A|B". A missing key leaves the option values unchanged.
-                    string settingValue = value.GetSetting(MakeSettingName(category.Key, name.Key), null);
+                    string settingValue = settings.GetSetting(MakeSettingName(category.Key, name.Key), null);
                     if (settingValue != null)
                     {
                         foreach (GlobalOption go in name.Value)

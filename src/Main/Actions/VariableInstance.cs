@@ -201,7 +201,7 @@ namespace SQLTree.Main.Actions
         {
             msName = name;
             mType = StringToType(typeString);
-            mValue = mValue = SQLTree.Utilities.Xml.StringToValue(initialValueString, mType, XmlFormat.Normal);
+            mValue = SQLTree.Utilities.Xml.StringToValue(initialValueString, mType, XmlFormat.Normal);
             msComment = comments;
             mbProtectName = false;
         }

@@ -314,8 +314,7 @@ namespace SQLTree.Main.Actions {
             }
             mList.Clear();
             mIndices.Clear();
-            foreach (string rawline in str.Split('\n')) {
-                string line = rawline;
+            foreach (string line in str.Split('\n')) {
                 string[] parts = line.Split('\t');
                 if (parts.Length >= 4) {
                     VariableInstance item = new VariableInstance(parts[0], parts[1], parts[2], parts[3]);
@@ -332,14 +331,12 @@ namespace SQLTree.Main.Actions {
         /// empty collection gives "".
         /// </summary>
         public string WriteToString() {
-            string result = "";
             string[] lines = new string[mList.Count];
             for (int i = 0; i < mList.Count; ++i) {
                 VariableInstance item = mList[i];
                 lines[i] = string.Join("\t", new string[] { item.Name, item.TypeString, item.ValueString, item.Comment });
             }
-            result = string.Join("\n", lines);
-            return result;
+            return string.Join("\n", lines);
         }
 
         private void AddHandlers(VariableInstance item) {
